@@ -1,0 +1,14 @@
+using System;
+using com.quavanex.catjdialog;
+
+namespace com.quavanex.PPRNBregistry.dialog.interfaces
+{
+    public interface PPRFocusInterface
+    {
+        CATNotification getFocusNotification();
+        public static readonly CATNotification focusNotification;
+
+        void addCallback(CATNotification iNotification, Object iListener, String iMethod,  Object iData);
+        void removeCallback(CATNotification iNotification, Object iListener, String iMethod,  Object iData);
+    }
+}

@@ -1,0 +1,9 @@
+using com.quavanex.catjdialog;
+
+namespace com.quavanex.PPRNBregistry.dialog.interfaces
+{
+    public interface CATGraphMenuProvider
+    {
+        CATMenuNotification getMenuNotification();
+    }
+}
