@@ -12,7 +12,7 @@ public class PPRGroupMenuModel :
 {
   // Traces
   //-------
-  private static readonly CATIMonitor       _trace        = null;
+  private static readonly CATIMonitor       _trace        = CATIMonitor.getCATIMonitor(typeof(PPRGroupMenuModel));
   // Constants
   //----------
   private const               String        MENU_SEPARATOR = "__";

@@ -3,7 +3,6 @@ using com.quavanex.catjdialog;
 using com.quavanex.PPRNBregistry.action.type;
 using com.quavanex.PPRNBregistry.action.interfaces;
 using com.quavanex.catjsystem;
-using com.quavanex.catjsystem.session;
 using com.quavanex.PPRNBbase.uid;
 using com.ms.vjsharp;
 

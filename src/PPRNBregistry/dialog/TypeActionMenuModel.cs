@@ -5,7 +5,6 @@ using com.ms.vjsharp;
 using com.quavanex.catjdialog;
 using com.quavanex.catjsystem.catjsymonitor;
 
-using com.quavanex.catjsystem.session;
 
 using com.quavanex.PPRNBbase.uid;
 
@@ -21,7 +20,7 @@ public abstract class TypeActionMenuModel :
   public    String[] _adapter;
   public    String[] _envrmnt;
 
-  public static CATIMonitor       _trace = null;
+  public static CATIMonitor       _trace = CATIMonitor.getCATIMonitor(typeof(TypeActionMenuModel));
 
   public TypeActionMenuModel()
   {

@@ -12,7 +12,7 @@ namespace com.quavanex.PPRNBregistry.action.type
 {
 public class ActionList
 {
-  private static CATTrace _trace = null;
+  private static CATTrace _trace = new CATTrace("ActionList");
 
   public java.util.Vector     _list = null; // FuncName
   public java.util.Vector     _nls  = null; // nls

@@ -11,7 +11,7 @@ namespace com.quavanex.PPRNBregistry.services.setting.model
 	public class PPRAdapterModelSetting
 	{
 	
-		public static CATIMonitor _trace;
+		public static CATIMonitor _trace = CATIMonitor.getCATIMonitor(typeof(PPRAdapterModelSetting));
 
 		public static string LISTEXPORT;
 
@@ -40,6 +40,43 @@ namespace com.quavanex.PPRNBregistry.services.setting.model
 			}
 
 			return (ret);
+		}
+
+		/// <summary>
+		///
+		/// The class the adapter declares for the model iModelKey, else iDefaultClass
+		/// 
+		/// </summary>
+		public static string getModelClassName(CATSession iSession, string iAdapter, string iModelKey, string iDefaultClass)
+		{
+			string className = com.quavanex.PPRNBregistry.services.register.WSRegisterManager.getRegisterManager(iSession).getImplPropertyForAdapter(iSession, iAdapter, iModelKey);
+			return (className != null) ? className : iDefaultClass;
+		}
+
+		/// <summary>
+		///
+		/// The model of the given class, created once in the session
+		/// 
+		/// </summary>
+		public static object getModel(CATSession iSession, string iClassName)
+		{
+			object model = iSession.getVolatileProperty("PPRAdapterModelSetting.Model." + iClassName);
+			if (model == null)
+			{
+				try
+				{
+					model = java.lang.Class.forName(iClassName).newInstance();
+				}
+				catch (System.Exception e)
+				{
+					com.quavanex.PPRNBbase.exception.CATPPRAccessError err = new com.quavanex.PPRNBbase.exception.CATPPRAccessError(com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(e), "PPRNBregistry", "model_creation_error");
+					err.setParameter(1, iClassName);
+					_trace.traceException("PPRAdapterModelSetting.getModel", err);
+					throw err;
+				}
+				iSession.setVolatileProperty("PPRAdapterModelSetting.Model." + iClassName, model);
+			}
+			return model;
 		}
 	}
 }

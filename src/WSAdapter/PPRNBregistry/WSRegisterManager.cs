@@ -18,7 +18,7 @@ namespace com.quavanex.PPRNBregistry.services.register {
     {
 		[com.ms.vjsharp.cor.JavaFlags(32778)]
 		[EditorBrowsable(EditorBrowsableState.Never)]
-		private static java.lang.Class _classLock;
+		private static java.lang.Class _classLock = java.lang.Class.forName("com.quavanex.PPRNBregistry.services.register.WSRegisterManager");
 		// Registry for adapters
 		[com.ms.vjsharp.cor.JavaFlags(0)]
 		public java.util.Hashtable _registry;
@@ -38,7 +38,7 @@ namespace com.quavanex.PPRNBregistry.services.register {
 		[com.ms.vjsharp.cor.JavaFlags(0)]
 		public com.quavanex.PPRNBregistry.controler.PPRProcessStepNotification _processStepNotification;
 
-		private static com.quavanex.catjsystem.CATTrace _trace;
+		private static com.quavanex.catjsystem.CATTrace _trace = new com.quavanex.catjsystem.CATTrace("WSRegisterManager");
 
 		private static java.lang.Class _clfn;
 
@@ -117,7 +117,7 @@ namespace com.quavanex.PPRNBregistry.services.register {
 
 				string cmdToStart = this.getInitCommand(adapterID);
 
-				if (cmdToStart != null) {
+				if (cmdToStart != null && cmdToStart.Length > 0) {
 					if ("auto".Equals(cmdToStart)) {
 						this.registerSessionToken(adapterID, new com.quavanex.catjwsinfra.SessionToken());
 						return true;
@@ -134,7 +134,7 @@ namespace com.quavanex.PPRNBregistry.services.register {
 
                     com.quavanex.PPRNBregistry.services.register.WSRegisterManager.WSInfoRegister _callback = new com.quavanex.PPRNBregistry.services.register.WSRegisterManager.WSInfoRegister(this, iCallBack, cmdToStart, adapterID, callbackmethod);
 					_trace.println(">>WSRegisterManager<< " + "subscribe " + "getActiveCommandChangedNotification()");
-					_hookup.addCallback(_processStepNotification, this, "checkInitAdapter", _callback);
+					_hookup.addCallback(new com.quavanex.PPRNBregistry.controler.PPRProcessStepNotification(cmdToStart), this, "checkInitAdapter", _callback);
 
 					if (!current_stack.contains(cmdToStart)) {
 						CATDocumentManager _doc = CATDocumentManager.getDocumentManager(iDialog);
@@ -150,6 +150,35 @@ namespace com.quavanex.PPRNBregistry.services.register {
 			return false;
 		}
         
+		/// <summary>
+		/// called back on the hookup when the process step notification of an init command comes:
+		/// the adapter is started (unless the step failed) and the caller's method is called back
+		/// with (source, notification, adapterID).
+		/// </summary>
+		public virtual void checkInitAdapter(CATDialog iSource, CATNotification iNotification, System.Object iData) {
+			com.quavanex.PPRNBregistry.services.register.WSRegisterManager.WSInfoRegister info = (com.quavanex.PPRNBregistry.services.register.WSRegisterManager.WSInfoRegister) iData;
+			com.quavanex.PPRNBregistry.controler.PPRProcessStepNotification step = (com.quavanex.PPRNBregistry.controler.PPRProcessStepNotification) iNotification;
+			_trace.println(">>WSRegisterManager<< " + "checkInitAdapter " + info.getAdapter() + " cmd=" + step.getProcessKey() + " exception=" + step.getException());
+
+			CATHookup.getHookup(iSource.getSession()).removeCallback(iNotification, this, "checkInitAdapter", iData);
+			if (current_stack != null)
+				current_stack.removeElement(info.getCmdStarted());
+			if (step.getException() == null && _sessionToken.get(info.getAdapter()) == null)
+				this.registerSessionToken(info.getAdapter(), new com.quavanex.catjwsinfra.SessionToken());
+
+			System.Object caller = info.getSource();
+			if (caller != null && info.getCall() != null) {
+				System.Reflection.MethodInfo method = caller.GetType().GetMethod(info.getCall(), new Type[] { typeof(CATDialog), typeof(CATNotification), typeof(System.Object) });
+				CATDialog source = step.getSource() != null ? step.getSource() : iSource;
+				try {
+					method.Invoke(caller, new System.Object[] { source, iNotification, info.getAdapter() });
+				}
+				catch (System.Reflection.TargetInvocationException e) {
+					System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				}
+			}
+		}
+
 		static private CATDocumentManager getTopDocMgr(CATDialog iDialog) {
 			CATDocumentManager _doc = CATDocumentManager.getDocumentManager(iDialog);
 			CATDocumentManager _parent;

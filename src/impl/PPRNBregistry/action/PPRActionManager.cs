@@ -3,12 +3,10 @@ using com.quavanex.catjdialog;
 using com.quavanex.catjsystem;
 using com.quavanex.catjsystem.catjsymonitor;
 using com.quavanex.catjwsinfra;
-using com.quavanex.catjwsitype;
 using com.quavanex.PPRNBbase.uid;
 using com.quavanex.PPRNBregistry.action.type;
 using com.quavanex.PPRNBregistry.action.interfaces;
 using com.quavanex.PPRNBregistry.action.defaultkit;
-using com.quavanex.PPRNBregistry.action.context;
 using com.quavanex.PPRNBregistry.action.model;
 using com.quavanex.PPRNBregistry.dialog.interfaces;
 using com.quavanex.PPRNBregistry.services.register;
@@ -24,12 +22,12 @@ namespace com.quavanex.PPRNBregistry.action
 /// </summary>
 public partial class PPRActionManager : CATISessionListener
 {
-private static java.lang.Class classLock = null;
+private static java.lang.Class classLock = java.lang.Class.forName("com.quavanex.PPRNBregistry.action.PPRActionManager");
 private java.util.Hashtable ActionsOnType = null;
 private java.util.Hashtable provider = null;
 private java.util.Vector i_widget = null;
-public static CATIMonitor _trace = null;
-public static CATHookupNotification _WRegisterNotification = null;
+public static CATIMonitor _trace = CATIMonitor.getCATIMonitor(typeof(PPRActionManager));
+public static CATHookupNotification _WRegisterNotification = new CATHookupNotification(null);
 /// <summary>
 /// Create a PPRActionManager to the session.
 /// * @param session the session

@@ -52,6 +52,6 @@ namespace com.quavanex.PPRNBregistry.services.persistency.query
 		public abstract PortalUID createBookmarkInAdminFolder(CATSession iSession, PortalUID uid, string bookmarkName, string iFolderType);
 		
 		/**	Component logger	*/
-		public static CATIMonitor _trace;
+		public static CATIMonitor _trace = CATIMonitor.getCATIMonitor(typeof(PPRPersistencyBookmarkManager));
 	}
 }

@@ -4,7 +4,6 @@ using com.ms.vjsharp.lang;
 using java.util;
 using com.quavanex.catjsystem;
 using com.quavanex.catjsystem.catjsyxmlapp;
-using com.quavanex.catjsystem.catjsysso;
 using com.quavanex.PPRNBbase.uid;
 using com.quavanex.PPRNBregistry.wec.interfaces;
 

@@ -345,7 +345,7 @@ namespace com.quavanex.PPRNBregistry.services.persistency.query
 			return true;
 		} //- isObjectValid()
 
-		static CATIMonitor _trace = null;
+		static CATIMonitor _trace = CATIMonitor.getCATIMonitor(typeof(PPRObjectPersistenciesModel));
 		private CATSession _session = null;
 		private PortalUID _id = null;
 	}

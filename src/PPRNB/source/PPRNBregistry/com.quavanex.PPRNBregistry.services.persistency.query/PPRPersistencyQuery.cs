@@ -186,7 +186,7 @@ namespace com.quavanex.PPRNBregistry.services.persistency.query
 		public const int TO_BE_DELETED = 3;
 		public const int SAVED = 4;
 		public const int TO_IGNORE = 5;
-		private static CATTable _staticTable;
+		private static CATTable _staticTable = new CATTable("PPRPersistencyQuery", _staticTableFields = new string[] {"Id", "Username", "AdapterID", "Querytype", "Shared", "Queryname", "Value"});
 		private static string[] _staticTableFields;
 		private string _id = null;
 		private string _username = null;

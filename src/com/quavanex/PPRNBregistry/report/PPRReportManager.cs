@@ -9,7 +9,7 @@ namespace com.quavanex.PPRNBregistry.report
 {
 	public  class PPRReportManager  : CATISessionListener
 	{
-		public static CATTrace _trace = null;
+		public static CATTrace _trace = new CATTrace("PPRReportManager");
 		private java.util.Vector i_widget = null;
 
 		// ------------------------------------------------		
@@ -17,6 +17,7 @@ namespace com.quavanex.PPRNBregistry.report
 		{   _trace.println( "PPRReportManager add callback on hookup" );
 			CATHookup theHookupSess = CATHookup.getHookup(_session);
 			theHookupSess.addCallback(  PPRActionManager._WRegisterNotification,  this , "registerWidget", null);
+			_session.addSessionListener(this);
 		}
 
 		// ------------------------------------------------		

@@ -5,7 +5,7 @@ namespace com.quavanex.PPRNBregistry.action {
  public
  partial class PPRRegistryManager {
  private static readonly object PPRRegistryManager_class = typeof(PPRRegistryManager);
- public static com.quavanex.catjsystem.catjsymonitor.CATIMonitor _trace;
+ public static com.quavanex.catjsystem.catjsymonitor.CATIMonitor _trace = com.quavanex.catjsystem.catjsymonitor.CATIMonitor.getCATIMonitor(typeof(PPRRegistryManager));
  
  public static void main(System.String[] args )
  {

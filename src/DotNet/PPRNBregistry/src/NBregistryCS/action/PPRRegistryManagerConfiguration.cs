@@ -4,7 +4,7 @@ using System.IO;
 namespace com.quavanex.PPRNBregistry.action {
  public
  class PPRRegistryManagerConfiguration {
- private static com.quavanex.catjsystem.CATTrace _trace;
+ private static com.quavanex.catjsystem.CATTrace _trace = new com.quavanex.catjsystem.CATTrace("PPRRegistryManagerConfiguration");
  public com.quavanex.PPRNBbase.resource.JExtProperties[] h_settings;
  
  public PPRRegistryManagerConfiguration()

@@ -13,7 +13,7 @@ namespace com.quavanex.PPRNBregistry.services.icon
 
    public partial class PPRObjectIconServices
    {
-      public static CATIMonitor _trace;
+      public static CATIMonitor _trace = CATIMonitor.getCATIMonitor(typeof(PPRObjectIconServices));
       static void assertSession(CATSession iSession)
       {
          if (iSession==null)

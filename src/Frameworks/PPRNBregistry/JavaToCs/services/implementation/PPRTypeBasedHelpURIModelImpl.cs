@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 using com.quavanex.catjsystem;
 using com.quavanex.catjsystem.catjsyxmlapp;
-using com.quavanex.catjsystem.catjsycoxbind;
 using com.quavanex.PPRNBbase.interfaces;
 using com.quavanex.PPRNBregistry.services.type;
 
@@ -81,7 +80,7 @@ namespace com.quavanex.PPRNBregistry.services.implementation
       }
       public static void reset()
       {
-         _helpURITable.clear();
+         _helpURITable = null;
       }
    }
 }

@@ -17,7 +17,7 @@ namespace com.quavanex.PPRNBregistry.services.layout
       /// Used to trace method call.
       /// 
 
-      public static CATIMonitor _trace;
+      public static CATIMonitor _trace = CATIMonitor.getCATIMonitor(typeof(PPRObjectLayoutServices));
       static void assertSession(CATSession iSession)
       {
          if (iSession==null)

@@ -13,7 +13,7 @@ namespace com.quavanex.PPRNBregistry.services.naming
 
    public partial class PPRObjectNameServices
    {
-      public static CATIMonitor _trace;
+      public static CATIMonitor _trace = CATIMonitor.getCATIMonitor(typeof(PPRObjectNameServices));
       static void assertSession(CATSession iSession)
       {
          if (iSession==null)

@@ -468,7 +468,7 @@ namespace com.quavanex.PPRNBregistry.services.persistency.query
 
 		//field declaration : com.quavanex.PPRNBregistry.services.persistency.query.PPRPersistencyQueryManager._trace
         private const string COMPONENT_NAME = "PPRNBRegistry";
-        private static com.quavanex.catjsystem.catjsymonitor.CATIMonitor _trace;
+        private static com.quavanex.catjsystem.catjsymonitor.CATIMonitor _trace = com.quavanex.catjsystem.catjsymonitor.CATIMonitor.getCATIMonitor(typeof(PPRPersistencyQueryManager));
 
 		//field declaration : boolean com.quavanex.PPRNBregistry.services.persistency.query.PPRPersistencyQueryManager._valid
 		private bool _valid;

@@ -115,7 +115,7 @@ namespace com.quavanex.PPRNBregistry.services.persistency.query
 		//----------------------------------------------------------------------------//
 
 		//field declaration : PPRPersistencyBookmarkManager _bookmarkManager
-		private static com.quavanex.catjsystem.catjsymonitor.CATIMonitor _trace;
+		private static com.quavanex.catjsystem.catjsymonitor.CATIMonitor _trace = com.quavanex.catjsystem.catjsymonitor.CATIMonitor.getCATIMonitor(typeof(PPRPersistencyQueryServer));
 		private PPRPersistencyBookmarkManager _bookmarkManager;
 	}
 }

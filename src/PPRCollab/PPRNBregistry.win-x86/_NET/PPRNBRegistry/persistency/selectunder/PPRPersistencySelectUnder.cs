@@ -311,7 +311,7 @@ namespace com.quavanex.PPRNBregistry.services.persistency.selectunder
 
 		//field declaration : com.quavanex.PPRNBregistry.services.persistency.selectunder.PPRPersistencySelectUnder._staticTable
         private const string COMPONENT_NAME = "PPRNBRegistry";
-        private static CATTable _staticTable;
+        private static CATTable _staticTable = new CATTable("PPRPersistencySelectUnder", _staticTableFields = new String[] {"Id", "Username", "AdapterID", "CriterType", "Shared", "Selname", "Value"});
 		//field declaration : java.lang.String[] com.quavanex.PPRNBregistry.services.persistency.selectunder.PPRPersistencySelectUnder._staticTableFields
         private static String[] _staticTableFields;
 

@@ -15,7 +15,7 @@ namespace com.quavanex.PPRNBregistry.services.query
 {
 	public class PPRSettingQueryGroup : PPRXmlBase
 	{
-		static private CATIMonitor _trace;
+		static private CATIMonitor _trace = CATIMonitor.getCATIMonitor(typeof(PPRSettingQueryGroup));
 
 		public const String SETTING_REPO_NAME = "PPRNavigator";
 
@@ -24,10 +24,24 @@ namespace com.quavanex.PPRNBregistry.services.query
 		public const String SETTING_NAME = "QueryListSettings";
 
 		/// <java-flags 8 </java-flags>
-		public static CATXmlApplication oldXmlApplication;
+		public static CATXmlApplication oldXmlApplication = createXmlApplication(true);
 
 		/// <java-flags 8 </java-flags>
-		public static CATXmlApplication xmlApplication;
+		public static CATXmlApplication xmlApplication = createXmlApplication(false);
+
+		/// <summary> Binds the elements Queries and Query, with the attributes of the old or the current settings.
+		/// </summary>
+		private static CATXmlApplication createXmlApplication(bool iOld)
+		{
+			CATXmlApplication application = new CATXmlApplication();
+			PPRXmlBase.contributeToXmlApplication(application.addElement("Queries", typeof(PPRSettingQueryGroup)));
+			CATXmlElement query = application.addElement("Query", typeof(PPRSettingQuery));
+			if(iOld)
+				PPRSettingQuery.contributeToOldXmlApplication(query);
+			else
+				PPRSettingQuery.contributeToXmlApplication(query);
+			return application;
+		}
 
 		/// <summary> Constructor for the PPRSettingQueryGroup object
 		/// 

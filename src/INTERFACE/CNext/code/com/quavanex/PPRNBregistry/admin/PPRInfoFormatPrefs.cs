@@ -2,20 +2,17 @@ namespace com.quavanex.PPRNBregistry.admin
 {
 	using System;
 	using java.text;
-	using com.ms.vjsharp.util;
-	using com.ms.win32;
 	using com.ms.vjsharp.cor;
 	using com.ms.vjsharp.lang;
 	using com.quavanex.catjsystem;
 	using com.quavanex.catjsystem.catjsymonitor;
-	using com.quavanex.catjsystem.catjsyqosdesc;
 	using com.quavanex.catjsystem.catjsysetting;
 	using com.quavanex.PPRNBbase.settings;
 	
 	public class PPRInfoFormatPrefs
 	{
 		public const string SETTING_REPO_NAME = "PPRNavigator";
-		private static CATIMonitor _trace;
+		private static CATIMonitor _trace = CATIMonitor.getCATIMonitor(typeof(PPRInfoFormatPrefs));
 		
 		[JavaFlags(25)]
 		public static string getDateFormatNls(int iDateFormat, CATSession iSession)

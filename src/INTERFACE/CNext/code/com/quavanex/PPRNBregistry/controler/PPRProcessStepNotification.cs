@@ -1,11 +1,8 @@
 namespace com.quavanex.PPRNBregistry.controler
 {
 	using System;
-	using com.ms.vjsharp.util;
-	using com.ms.win32;
 	using com.ms.vjsharp.cor;
 	using com.ms.vjsharp.lang;
-	using com.quavanex.catjsystem.exception;
 	using com.quavanex.catjdialog;
 	
 	public class PPRProcessStepNotification : CATNotification

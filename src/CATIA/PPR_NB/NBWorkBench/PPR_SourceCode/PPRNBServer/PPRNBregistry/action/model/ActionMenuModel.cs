@@ -11,7 +11,6 @@ using com.quavanex.PPRNBregistry.action.defaultkit;
 using com.quavanex.PPRNBregistry.dialog;
 using com.quavanex.PPRNBregistry.dialog.interfaces;
 using com.quavanex.PPRNBregistry.services.query;
-using com.quavanex.PPRNBbase.entity;
 
 namespace com.quavanex.PPRNBregistry.action.model
 {
@@ -101,7 +100,7 @@ namespace com.quavanex.PPRNBregistry.action.model
 		public CATDialog _container = null;
 
 		// ok internal trace 
-		public static CATIMonitor _trace;
+		public static CATIMonitor _trace = CATIMonitor.getCATIMonitor(typeof(ActionMenuModel));
 
         public ActionMenuModel()
 		{

@@ -1,7 +1,5 @@
 namespace com.quavanex.PPRNBregistry.controler.defaultkit
 {
-	using com.ms.vjsharp.util;
-	using com.ms.win32;
 	using com.ms.vjsharp.cor;
 	using com.ms.vjsharp.lang;
 	using com.quavanex.PPRNBregistry.controler.interfaces.type;

@@ -1,8 +1,6 @@
 namespace com.quavanex.PPRNBregistry.controler.defaultkit
 {
 	using System;
-	using com.ms.vjsharp.util;
-	using com.ms.win32;
 	using com.ms.vjsharp.cor;
 	using com.ms.vjsharp.lang;
 	using com.quavanex.PPRNBregistry.controler.interfaces.type;

@@ -3,13 +3,10 @@ namespace com.quavanex.PPRNBregistry.controler.defaultkit
 	using System;
 	using System.ComponentModel;
 	using java.util;
-	using com.ms.vjsharp.util;
-	using com.ms.win32;
 	using com.ms.vjsharp.cor;
 	using com.ms.vjsharp.lang;
 	using com.quavanex.PPRNBregistry.controler.interfaces.type;
 	using com.quavanex.catjsystem;
-	using com.quavanex.catjsystem.exception;
 	
 	[JavaInterfaces("1;com/quavanex/PPRNBregistry/controler/interfaces/type/WSResultSetExtended;")]
 	public class DefaultWSResultSet : WSResultSetExtended

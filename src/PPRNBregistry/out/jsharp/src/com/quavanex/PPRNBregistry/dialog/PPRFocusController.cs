@@ -3,7 +3,6 @@ namespace com.quavanex.PPRNBregistry.dialog
 	using com.quavanex.PPRNBbase.exception;
 	using com.quavanex.PPRNBbase.uid;
 	using com.quavanex.PPRNBregistry.dialog.interfaces;
-	using com.quavanex.PPRNBregistry.registry;
 	using com.quavanex.catjdialog;
 	using com.quavanex.catjsystem;
 	using com.quavanex.catjsystem.catjsymonitor;
@@ -13,7 +12,7 @@ namespace com.quavanex.PPRNBregistry.dialog
 	public partial class PPRFocusController : CATUserDialog, CATISessionListener
 	{
 		private const string COMPONENT_NAME = "PPREAppsGroup";
-		private static CATIMonitor _trace;
+		private static CATIMonitor _trace = CATIMonitor.getCATIMonitor(typeof(PPRFocusController));
 		public CATTabPage mainTabPage;
 		private Hashtable _focusProviders;
 		private string _settingsPath;
@@ -45,7 +44,7 @@ namespace com.quavanex.PPRNBregistry.dialog
 					initFocusProviders();
 				}
 			}
-			catch (System.Exception exc){
+			catch (global::System.Exception exc){
 				java.lang.Throwable exception = com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(exc);
 				exception.printStackTrace();
 			}

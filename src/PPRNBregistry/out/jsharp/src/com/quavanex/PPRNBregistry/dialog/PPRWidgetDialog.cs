@@ -22,13 +22,13 @@ namespace com.quavanex.PPRNBregistry.dialog
 	public abstract class PPRWidgetDialog : CATUserDialog, CATISessionListener, PPRActivateIF, PPRFocusInterface, PPRWidgetDialogIF, PPRWidgetDialogIF2
 	{
 		private const string COMPONENT_NAME = "PPRWidgetDialog";
-		private static CATIMonitor _trace;
+		private static CATIMonitor _trace = CATIMonitor.getCATIMonitor(typeof(PPRWidgetDialog));
 
 		private bool _isOnTop = true;
 		private string _widgetid = null;
 		private CATNotification _closeNotification = new CATNotification("Close Me");
 
-		public abstract override string getCtrlName();
+		public abstract string getCtrlName();
 
 		public PPRWidgetDialog(CATDialog iParent, string iName, string iFile)
 			: base(iParent, iName, iFile)
@@ -44,7 +44,7 @@ namespace com.quavanex.PPRNBregistry.dialog
 			initPPRWidgetEnvironment(CATSession.getCurrentSession());
 		} //Constructor
 
-		public override CATDialog getContainerWdg() {
+		public virtual CATDialog getContainerWdg() {
 			return this;
 		}
 
@@ -65,29 +65,29 @@ namespace com.quavanex.PPRNBregistry.dialog
 
 		} //initPPRWidgetEnvironment
 
-		public override string getNLSName()
+		public virtual string getNLSName()
 		{
 			if(_trace.isTracing(1)) _trace.traceText(">>PPRWidgetDialog<< getNLSName=" + getNLS("PopupMenuRep.Title", getCtrlName()));
 			return getNLS("PopupMenuRep.Title", getCtrlName());
 		} //getNLSName()
 
-		public override ActionDescription[] getSupportedActions() {
+		public virtual ActionDescription[] getSupportedActions() {
 			return null;
 		} //getSupportedActions()
 
-		public override ActionDescription[] getSupportedActions(PortalUID[] uids) {
+		public virtual ActionDescription[] getSupportedActions(PortalUID[] uids) {
 			return null;
 		} //getSupportedActions()
 
-		public override ActionDescription[] getLocalActions() {
+		public virtual ActionDescription[] getLocalActions() {
 			return null;
 		} //getLocalActions()
 
-		public override void activate() {}
+		public virtual void activate() {}
 
-		public override void activateAgain() {}
+		public virtual void activateAgain() {}
 
-		public override string getWidgetID(){
+		public virtual string getWidgetID(){
 			if(_widgetid == null)
 				_widgetid = EncodeDecodeString.encode(getPath());
 			return _widgetid;
@@ -156,7 +156,7 @@ namespace com.quavanex.PPRNBregistry.dialog
 			CATDocumentManager.getDocumentManager(iSource).unstack();
 		} //onClose
 
-		public override void close(CATSession session)
+		public virtual void close(CATSession session)
 		{
 			if(_trace.isTracing(1)) _trace.traceText(">>PPRWidgetDialog<< close");
 
@@ -167,7 +167,7 @@ namespace com.quavanex.PPRNBregistry.dialog
 			sendNotification(_closeNotification);
 		} //close
 
-		public override CATNotification getFocusNotification(){
+		public virtual CATNotification getFocusNotification(){
 			return PPRFocusInterface.focusNotification;
 		}
 
@@ -203,7 +203,7 @@ namespace com.quavanex.PPRNBregistry.dialog
 		}
 
 
-		public override PPRWidgetDialogContextIF getWidgetContext() {
+		public virtual PPRWidgetDialogContextIF getWidgetContext() {
 			return (PPRWidgetDialogContextIF) new PPRWidgetDialogContext(this);
 		}
 

@@ -9,7 +9,7 @@ namespace com.quavanex.PPRNBregistry.icon.registry
 
 	public partial class IconSettingsCtrl : CATUserDialog
 	{
-		public static CATIMonitor _trace;
+		public static CATIMonitor _trace = CATIMonitor.getCATIMonitor(typeof(IconSettingsCtrl));
 
 		private const string COMPONENT_NAME = "IconSettingsCtrl";
 		public CATOptionPanel _option;

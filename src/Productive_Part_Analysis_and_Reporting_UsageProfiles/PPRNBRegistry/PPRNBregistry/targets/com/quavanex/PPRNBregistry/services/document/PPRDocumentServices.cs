@@ -16,7 +16,7 @@ namespace com.quavanex.PPRNBregistry.services.document
 		/// <summary>
 		/// Tracing outputs for streams
 		/// </summary>
-		public static CATIMonitor _trace;
+		public static CATIMonitor _trace = CATIMonitor.getCATIMonitor(typeof(PPRDocumentServices));
 
 		/// <summary>
 		/// Retrieves the extension of a document.

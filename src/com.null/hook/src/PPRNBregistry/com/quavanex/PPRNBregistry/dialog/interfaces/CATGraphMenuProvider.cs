@@ -2,7 +2,7 @@ using com.quavanex.catjdialog;
 
 namespace com.quavanex.PPRNBregistry.dialog.interfaces
 {
-    public interface CATGraphMenuProvider
+    public interface CATGraphMenuProvider : CATCallbackSource
     {
         CATMenuNotification getMenuNotification();
     }
