@@ -47,8 +47,6 @@ namespace java.text
 
 	public abstract class DateFormat
 	{
-		public abstract string format(java.util.Date date);
-
 		/// <summary>Parses the text; raises ParseException when it does not match.</summary>
 		public abstract java.util.Date parse(string text);
 	}
@@ -97,11 +95,6 @@ namespace java.text
 				i += run - 1;
 			}
 			return sb.ToString();
-		}
-
-		public override string format(java.util.Date date)
-		{
-			return DateTimeOffset.FromUnixTimeMilliseconds(date.getTime()).ToLocalTime().ToString(_netFormat, CultureInfo.InvariantCulture);
 		}
 
 		public override java.util.Date parse(string text)
