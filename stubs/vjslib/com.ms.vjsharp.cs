@@ -27,9 +27,23 @@ namespace com.ms.vjsharp.lang
 
 		public static char charAt(string s, int index) { return s[index]; }
 
-		public static sbyte[] getBytes(string s) { return (sbyte[])(Array)Encoding.UTF8.GetBytes(s); }
+		public static sbyte[] getBytes(string s) { return toSigned(Encoding.UTF8.GetBytes(s)); }
 
-		public static string createString(sbyte[] bytes) { return Encoding.UTF8.GetString((byte[])(Array)bytes); }
+		public static string createString(sbyte[] bytes) { return Encoding.UTF8.GetString(toUnsigned(bytes)); }
+
+		internal static sbyte[] toSigned(byte[] bytes)
+		{
+			sbyte[] signed = new sbyte[bytes.Length];
+			Buffer.BlockCopy(bytes, 0, signed, 0, bytes.Length);
+			return signed;
+		}
+
+		internal static byte[] toUnsigned(sbyte[] bytes)
+		{
+			byte[] unsigned = new byte[bytes.Length];
+			Buffer.BlockCopy(bytes, 0, unsigned, 0, bytes.Length);
+			return unsigned;
+		}
 	}
 
 	public static class ObjectImpl

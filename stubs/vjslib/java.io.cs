@@ -80,7 +80,7 @@ namespace java.io
 
 		public override void write(int b) { _bytes.Add((byte)b); }
 
-		public virtual sbyte[] toByteArray() { return (sbyte[])(Array)_bytes.ToArray(); }
+		public virtual sbyte[] toByteArray() { return com.ms.vjsharp.lang.StringImpl.toSigned(_bytes.ToArray()); }
 
 		public override string ToString() { return Encoding.UTF8.GetString(_bytes.ToArray()); }
 	}
@@ -201,7 +201,7 @@ namespace java.io
 		{
 			byte[] bytes = _encoding.GetBytes(_pending.ToString());
 			_pending.Clear();
-			_out.write((sbyte[])(Array)bytes, 0, bytes.Length);
+			_out.write(com.ms.vjsharp.lang.StringImpl.toSigned(bytes), 0, bytes.Length);
 			_out.flush();
 		}
 

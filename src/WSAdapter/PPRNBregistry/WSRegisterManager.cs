@@ -117,7 +117,7 @@ namespace com.quavanex.PPRNBregistry.services.register {
 
 				string cmdToStart = this.getInitCommand(adapterID);
 
-				if (cmdToStart != null && cmdToStart.Length > 0) {
+				if (cmdToStart != null) {
 					if ("auto".Equals(cmdToStart)) {
 						this.registerSessionToken(adapterID, new com.quavanex.catjwsinfra.SessionToken());
 						return true;
@@ -214,8 +214,6 @@ namespace com.quavanex.PPRNBregistry.services.register {
 				
 				if (settingAd != null)
 					value = settingAd.getValue(tag);
-				if (value == null)
-					value = "";
 			}
 			catch (com.quavanex.PPRNBbase.exception.CATPPRAccessError) {
 				System.Console.Out.WriteLine("Unable to read ServicesSettings in the PPRNavigator repository");
