@@ -14,8 +14,8 @@ namespace com.quavanex.PPRNBregistry.services.implementation
 
       /// 
       /// Default implementation.
-      /// The icon of the UID's Extension parameter, else of its type, in the user's type-to-icon table;
-      /// else the prefixed type name ( prefix + type + ".gif", prefix "$/I_" by default ).
+      /// The icon of the UID's Extension parameter in the user's type-to-icon table of mime types;
+      /// else the icon of its type ( prefix + type + ".gif", prefix "$/I_" by default ).
       /// @param iSession <b>CATSession</b> the current session
       /// @param iUID <b>PortalUID</b> the UID
       /// @param iSize <b>int</b> the size ( 1 for small )
@@ -26,15 +26,10 @@ namespace com.quavanex.PPRNBregistry.services.implementation
       {
          if (iUID==null)
             return null;
-         String type = iUID.getExtension();
-         String iconName = (type!=null) ? IconsServices.getIconName(iSession, type) : null;
+         String extension = iUID.getExtension();
+         String iconName = (extension!=null) ? IconsServices.getIconName(iSession, extension) : null;
          if (iconName==null)
-         {
-            type = iUID.getType();
-            iconName = IconsServices.getIconName(iSession, type);
-         }
-         if (iconName==null)
-            iconName = ((_objIconPrefix!=null) ? _objIconPrefix : "$/I_") + type + ".gif";
+            iconName = ((_objIconPrefix!=null) ? _objIconPrefix : "$/I_") + iUID.getType() + ".gif";
          return checkIcon(iSession, iconName, iSize, checkIcon(iSession, DEFAULT_ICON, iSize, null));
       }
    }
