@@ -244,8 +244,6 @@ namespace java.io
 
 		public virtual string getName() { return Path.GetFileName(_path); }
 
-		public virtual bool exists() { return System.IO.File.Exists(_path) || Directory.Exists(_path); }
-
 		public override string ToString() { return _path; }
 	}
 }
