@@ -342,23 +342,9 @@ namespace com.quavanex.catjsystem
 
 	public static class CATBase64Utils
 	{
-		public static string encode(sbyte[] data) { return Convert.ToBase64String(toUnsigned(data)); }
+		public static string encode(sbyte[] data) { return Convert.ToBase64String(com.ms.vjsharp.lang.StringImpl.toUnsigned(data)); }
 
-		public static sbyte[] decode(string text) { return toSigned(Convert.FromBase64String(text.Trim())); }
-
-		internal static sbyte[] toSigned(byte[] bytes)
-		{
-			sbyte[] signed = new sbyte[bytes.Length];
-			Buffer.BlockCopy(bytes, 0, signed, 0, bytes.Length);
-			return signed;
-		}
-
-		internal static byte[] toUnsigned(sbyte[] bytes)
-		{
-			byte[] unsigned = new byte[bytes.Length];
-			Buffer.BlockCopy(bytes, 0, unsigned, 0, bytes.Length);
-			return unsigned;
-		}
+		public static sbyte[] decode(string text) { return com.ms.vjsharp.lang.StringImpl.toSigned(Convert.FromBase64String(text.Trim())); }
 	}
 
 	/// <summary>A calendar date of the platform.</summary>

@@ -4,6 +4,8 @@ using System;
 using System.Reflection;
 using System.Text;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("catj")]
+
 namespace com.ms.vjsharp.lang
 {
 	/// <summary>java.lang.String methods on System.String; bytes are UTF-8.</summary>
