@@ -127,7 +127,7 @@ namespace com.quavanex.catjdialog
 		}
 
 		/// <summary>A top dialog of the session.</summary>
-		public CATDialog(CATSession iSession, string iName)
+		protected CATDialog(CATSession iSession, string iName)
 		{
 			_name = iName;
 			_session = iSession;

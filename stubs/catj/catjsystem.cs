@@ -24,7 +24,7 @@ namespace com.quavanex.catjsystem
 	{
 		private readonly string _name;
 
-		public CATUser(string name) { _name = name; }
+		internal CATUser(string name) { _name = name; }
 
 		public virtual string getName() { return _name; }
 	}
@@ -205,7 +205,7 @@ namespace com.quavanex.catjsystem
 		private readonly string _installPath;
 		private readonly Dictionary<string, Dictionary<string, string>> _catalogs = new Dictionary<string, Dictionary<string, string>>();
 
-		public CATMessageCatalog(CATEnvironment env) { _installPath = env.getValue("CATInstallPath", null); }
+		internal CATMessageCatalog(CATEnvironment env) { _installPath = env.getValue("CATInstallPath", null); }
 
 		/// <summary>The text of the key in the catalog; null when either is absent.</summary>
 		public virtual string get(string catalog, string key)

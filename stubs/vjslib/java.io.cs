@@ -228,7 +228,7 @@ namespace java.io
 	{
 		private readonly Writer _out;
 
-		public PrintWriter(Writer output) { _out = output; }
+		internal PrintWriter(Writer output) { _out = output; }
 
 		public virtual void println(string text) { _out.write(text + "\n"); }
 	}

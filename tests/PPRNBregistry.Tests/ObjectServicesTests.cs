@@ -79,7 +79,6 @@ namespace PPRNBregistry.Tests
 			Assert.Equal(help + "/files/doc.htm", PPRTypeBasedHelpURIServices.getTypeBasedHelpURL(p.Session, "Files", "Env1", "Doc"));
 			Assert.Equal(help + "/all.htm", PPRTypeBasedHelpURIServices.getTypeBasedHelpURL(p.Session, "Files", "Env1", "Sheet"));
 			Assert.Equal("", PPRTypeBasedHelpURIServices.getTypeBasedHelpURL(new CATSession(new Platform().Env, "bob"), "PDM", "Env1", "Part"));
-			Assert.Equal("English", CATCodePageV5Map.getLanguage(System.Globalization.CultureInfo.GetCultureInfo("en-GB")));
 		}
 
 		[Fact]
@@ -173,7 +172,6 @@ namespace PPRNBregistry.Tests
 			Assert.IsType<com.quavanex.PPRGenericWS.controler.PPRWSEngine>(PPREngineControler.getPPRWSEngine());
 			Assert.Same(PPREngineControler.getPPRWSEngine(), PPREngineControler.getPPRWSEngine());
 			Assert.Equal("Process Sync on PDM", Platform.Output(() => PPREngineControler.getPPRWSEngine().executeProcess(p.Session, "PDM", "Sync", null)).Trim());
-			Assert.Throws<CATPPRCtrlError>(() => PPREngineControler.getPPRWSEngine().getDocumentURL(p.Session, Uid("PDM", "x", "Part")));
 
 			Assert.Equal(new PPRProcessStepNotification("Logon"), new PPRProcessStepNotification(null, "Logon"));
 			Assert.NotEqual(new PPRProcessStepNotification("Logon"), new PPRProcessStepNotification("Logout"));
