@@ -117,6 +117,7 @@ namespace com.quavanex.catjdialog
 		private readonly java.util.Vector _children = new java.util.Vector();
 		private readonly List<Registration> _callbacks = new List<Registration>();
 		private readonly CATNotification _destroyNotification = new CATNotification("Destroy");
+		internal readonly CATNotification _userEvent = new CATNotification("User event");
 
 		public CATDialog(CATDialog iParent, string iName)
 		{
@@ -214,10 +215,12 @@ namespace com.quavanex.catjdialog
 
 	/// <summary>
 	/// A dialog built from its view &lt;CATInstallPath&gt;/resources/dialog/&lt;file&gt;.xml:
-	/// &lt;Dialog create="method"&gt;&lt;Control name=".." class="full class name" [view=".."] [model=".." command="method"]/&gt;...&lt;/Dialog&gt;.
+	/// &lt;Dialog create="method"&gt;&lt;Control name=".." class="full class name" [view=".."] [model=".." command="method"]
+	/// [activate="method"] [select="method"]/&gt;...&lt;/Dialog&gt;.
 	/// Each control is created (nested controls inside it) and set in the dialog's public field of its name;
-	/// a toolbar gets its menu model and its command callback; the create callback of a dialog runs when
-	/// the platform has created it (from a view or a stacked command).
+	/// a toolbar gets its menu model and its command callback, a button its activate callback, a table its
+	/// select callback; the create callback of a dialog runs when the platform has created it (from a view
+	/// or a stacked command).
 	/// </summary>
 	public class CATUserDialog : CATDialog
 	{
@@ -265,6 +268,8 @@ namespace com.quavanex.catjdialog
 					string command = control.getAttributeValue("command");
 					if (command != null) toolbar.addCallback(toolbar.getCommandNotification(), this, command, null);
 				}
+				foreach (string userEvent in new[] { "activate", "select" })
+					if (control.getAttributeValue(userEvent) != null) dialog.addCallback(dialog._userEvent, this, control.getAttributeValue(userEvent), null);
 				buildControls(dialog, control);
 			}
 		}
@@ -426,6 +431,13 @@ namespace com.quavanex.catjdialog
 
 		public virtual void setSelectedKeys(string[] iKeys) { _selectedKeys = iKeys; }
 
+		/// <summary>The user selects rows: the selection changes and the select callback runs.</summary>
+		public virtual void select(string[] iKeys)
+		{
+			_selectedKeys = iKeys;
+			sendNotification(_userEvent);
+		}
+
 		/// <summary>Keeps the selected keys the model still has.</summary>
 		internal void refresh()
 		{
@@ -529,6 +541,9 @@ namespace com.quavanex.catjdialog
 	public class CATButton : CATDialog
 	{
 		public CATButton(CATDialog iParent, string iName) : base(iParent, iName) { }
+
+		/// <summary>The user pushes the button: its activate callback runs.</summary>
+		public virtual void push() { sendNotification(_userEvent); }
 	}
 
 	/// <summary>The settings panel: submit (the user's OK) runs the after-submit registrations.</summary>

@@ -99,6 +99,9 @@ namespace PPRNBregistry.Tests
 				() => queries.getPersistencyQueryCountFor(p.Session, "PDM", 2), () => queries.delete("x"), () => queries.getPersistencyQuery(p.Session, "x"),
 				() => selections.getPersistencySelectUnderListFor(p.Session), () => selections.delete("x") })
 				Assert.Equal("The saved queries database /nonexistent/folder/queries.db can't be used.", Assert.Throws<CATPPRAccessError>(call).getMessage());
+			PPRObjectModelIF stored = PPRQueryServices.getQueryResultModel(p.Session, "QueryAdapter").getObject(p.Session, query.getPortalUid().ToString());
+			Assert.Null(stored.getObjectAttributeValue("AttrName"));
+			Assert.IsType<CATPPRAccessError>(p.Session.getVolatileProperty("PPRObjectPersistenciesModel.Object." + query.getId()));
 		}
 
 		[Fact]

@@ -157,14 +157,13 @@ namespace PPRNBregistry.Tests
 			Assert.Equal(new[] { "Document=$/I_Doc.gif", "Part=$/I_Part.gif" }, Rows(ctrl));
 			Assert.Equal("$/I_Part.gif", IconsServices.getIconName(p.Session, "part"));
 
-			ctrl.settings.setSelectedKeys(new[] { "1" });
-			ctrl.rowSelected(ctrl.settings, null, null);
+			ctrl.settings.select(new[] { "1" });
 			Assert.Equal(("$/I_Part.gif", "Part"), (ctrl.qIcon.getText(), ctrl.qType.getText()));
 			ctrl.qIcon.setText("$/I_Part2.gif");
-			ctrl.onUpdate(ctrl, null, null);
+			ctrl.tUpdate.push();
 			ctrl.qIcon.setText("drawing.gif");
 			ctrl.qType.setText("Drawing");
-			ctrl.addAction(ctrl, null, null);
+			ctrl.tEdit.push();
 			Assert.Equal(new[] { "Document=$/I_Doc.gif", "Part=$/I_Part2.gif", "Drawing=drawing.gif" }, Rows(ctrl));
 			Assert.Equal("", ctrl.qType.getText());
 

@@ -58,7 +58,7 @@ namespace com.quavanex.PPRNBregistry.services.persistency.query
 						java.lang.System.err.println("PPRObjectPersistenciesModel.getObject "+_id+" "+err.getMessage());
 					
 						_trace.traceException("PPRObjectPersistenciesModel.getObject("+_id+")",err);
-						_session.setVolatileProperty("PPRQueryServices.Result."+_id,err);
+						_session.setVolatileProperty("PPRObjectPersistenciesModel.Object." + _id.getID(),err);
 						throw;
 					} //- catch err
 					
