@@ -258,7 +258,7 @@ namespace com.quavanex.catjdialog
 				if (!control.tagIs("Control")) continue;
 				string name = control.getAttributeValue("name");
 				string view = control.getAttributeValue("view");
-				CATDialog dialog = create(java.lang.Class.forName(control.getAttributeValue("class")).getName(), parent, name, view);
+				CATDialog dialog = create(java.lang.Class.forName(control.getAttributeValue("class")).netType(), parent, name, view);
 				FieldInfo field = GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public);
 				if (field != null && field.FieldType.IsInstanceOfType(dialog)) field.SetValue(this, dialog);
 				if (dialog is CATToolbar toolbar)
@@ -275,11 +275,8 @@ namespace com.quavanex.catjdialog
 		}
 
 		/// <summary>Creates a dialog of the class with (parent, name, view), else (parent, name), and runs its create callback.</summary>
-		internal static CATDialog create(string className, CATDialog parent, string name, string view)
+		internal static CATDialog create(Type type, CATDialog parent, string name, string view)
 		{
-			Type type = null;
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-				if ((type = a.GetType(className)) != null) break;
 			bool withView = view != null && type.GetConstructor(new[] { typeof(CATDialog), typeof(string), typeof(string) }) != null;
 			object[] args = withView ? new object[] { parent, name, view } : new object[] { parent, name };
 			CATDialog dialog;
@@ -334,7 +331,7 @@ namespace com.quavanex.catjdialog
 			if (file != null)
 			{
 				string className = CATXMLNode.createNode(new java.io.File(file)).getAttr("class", typeof(CATUserDialog).FullName);
-				CATUserDialog.create(java.lang.Class.forName(className).getName(), this, iCommand, iCommand);
+				CATUserDialog.create(java.lang.Class.forName(className).netType(), this, iCommand, iCommand);
 			}
 		}
 

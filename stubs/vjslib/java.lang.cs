@@ -148,6 +148,8 @@ namespace java.lang
 
 		internal Class(global::System.Type type) { _type = type; }
 
+		internal global::System.Type netType() { return _type; }
+
 		/// <summary>Finds the type in the loaded assemblies, then in the assemblies beside the program.</summary>
 		public static Class forName(string className)
 		{
