@@ -91,14 +91,15 @@ namespace PPRNBregistry.Tests
 		[Fact]
 		public void WithoutUsableConnectionEveryCallRaises()
 		{
-			using Platform p = new Platform("PPRPersistencyConnection=/nonexistent/folder/queries.db");
+			string missing = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "pprnb-" + Guid.NewGuid().ToString("N"), "queries.db");
+			using Platform p = new Platform("PPRPersistencyConnection=" + missing);
 			PPRPersistencyQueryManager queries = Server(p).getPersistencyQueryManager();
 			PPRPersistencySelectUnderManager selections = Server(p).getPersistencySelectUnderManager();
 			PPRPersistencyQuery query = new PPRPersistencyQuery(p.Session, "PDM", "parts", NAME, false);
 			foreach (Action call in new Action[] { () => queries.store(query), () => queries.getPersistencyQueryListFor(p.Session),
 				() => queries.getPersistencyQueryCountFor(p.Session, "PDM", 2), () => queries.delete("x"), () => queries.getPersistencyQuery(p.Session, "x"),
 				() => selections.getPersistencySelectUnderListFor(p.Session), () => selections.delete("x") })
-				Assert.Equal("The saved queries database /nonexistent/folder/queries.db can't be used.", Assert.Throws<CATPPRAccessError>(call).getMessage());
+				Assert.Equal("The saved queries database " + missing + " can't be used.", Assert.Throws<CATPPRAccessError>(call).getMessage());
 			PPRObjectModelIF stored = PPRQueryServices.getQueryResultModel(p.Session, "QueryAdapter").getObject(p.Session, query.getPortalUid().ToString());
 			Assert.Null(stored.getObjectAttributeValue("AttrName"));
 			Assert.IsType<CATPPRAccessError>(p.Session.getVolatileProperty("PPRObjectPersistenciesModel.Object." + query.getId()));
