@@ -236,7 +236,10 @@ namespace com.quavanex.catjsystem
 
 		public CATTrace(string name) { _name = name; }
 
-		internal static int level()
+		/// <summary>The trace level of the process, read once at start.</summary>
+		internal static readonly int level = readLevel();
+
+		private static int readLevel()
 		{
 			string value = Environment.GetEnvironmentVariable("CATJ_TRACE");
 			int level;
@@ -246,7 +249,7 @@ namespace com.quavanex.catjsystem
 
 		public virtual void println(string text)
 		{
-			if (level() > 0) Console.Error.WriteLine("[" + _name + "] " + text);
+			if (level > 0) Console.Error.WriteLine("[" + _name + "] " + text);
 		}
 	}
 
