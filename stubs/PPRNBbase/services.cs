@@ -123,7 +123,8 @@ namespace com.quavanex.PPRNBbase.icon
 {
 	/// <summary>
 	/// The type-to-icon table of the setting IconsMTSettings (repository PPRNavigator):
-	/// &lt;IconsMTSettings&gt;&lt;Icon name="icon" types="type"/&gt;...&lt;/IconsMTSettings&gt;, kept in the session.
+	/// &lt;IconsMTSettings&gt;&lt;Icon name="icon" types="type"/&gt;...&lt;/IconsMTSettings&gt;, kept in the session;
+	/// the first row of a type counts, as in the icon settings dialog.
 	/// </summary>
 	public static class IconsServices
 	{
@@ -141,7 +142,7 @@ namespace com.quavanex.PPRNBbase.icon
 				{
 					CATXMLNode icon = (CATXMLNode)e.nextElement();
 					string type = icon.getAttributeValue("types");
-					if (icon.tagIs("Icon") && type != null && icon.getAttributeValue("name") != null)
+					if (icon.tagIs("Icon") && type != null && icon.getAttributeValue("name") != null && !table.containsKey(type.ToLowerInvariant()))
 						table.put(type.ToLowerInvariant(), icon.getAttributeValue("name"));
 				}
 			}

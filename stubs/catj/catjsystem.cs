@@ -198,12 +198,13 @@ namespace com.quavanex.catjsystem
 		}
 	}
 
-	/// <summary>Message catalogs &lt;CATInstallPath&gt;/resources/msgcatalog/&lt;catalog&gt;.CATNls of key = "value"; lines.</summary>
+	/// <summary>Message catalogs &lt;CATInstallPath&gt;/resources/msgcatalog/&lt;catalog&gt;.CATNls of key = "value"; lines,
+	/// found whatever the case of the catalog name, as on the platform's Windows.</summary>
 	public class CATMessageCatalog
 	{
 		private static readonly Regex _line = new Regex("^\\s*([^\\s=]+)\\s*=\\s*\"((?:[^\"\\\\]|\\\\.)*)\"\\s*;", RegexOptions.Multiline);
 		private readonly string _installPath;
-		private readonly Dictionary<string, Dictionary<string, string>> _catalogs = new Dictionary<string, Dictionary<string, string>>();
+		private readonly Dictionary<string, Dictionary<string, string>> _catalogs = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
 
 		internal CATMessageCatalog(CATEnvironment env) { _installPath = env.getValue("CATInstallPath", null); }
 
@@ -217,8 +218,9 @@ namespace com.quavanex.catjsystem
 				if (!_catalogs.TryGetValue(catalog, out texts))
 				{
 					texts = new Dictionary<string, string>();
-					string file = CATUtilities.resolve(_installPath, "resources/msgcatalog/" + catalog + ".CATNls");
-					if (file != null && File.Exists(file))
+					string file = Array.Find(CATUtilities.files(_installPath, "resources/msgcatalog", ".CATNls") ?? new string[0],
+						f => string.Equals(Path.GetFileName(f), catalog + ".CATNls", StringComparison.OrdinalIgnoreCase));
+					if (file != null)
 						foreach (Match m in _line.Matches(File.ReadAllText(file)))
 							texts[m.Groups[1].Value] = Regex.Replace(m.Groups[2].Value, "\\\\(.)", "$1");
 					_catalogs[catalog] = texts;
@@ -300,7 +302,7 @@ namespace com.quavanex.catjsystem
 			return installPath == null ? null : Path.Combine(installPath, relative.TrimStart('/', '\\').Replace('/', Path.DirectorySeparatorChar));
 		}
 
-		private static string[] files(string installPath, string folder, string extension)
+		internal static string[] files(string installPath, string folder, string extension)
 		{
 			string dir = resolve(installPath, folder);
 			if (dir == null || !Directory.Exists(dir)) return null;

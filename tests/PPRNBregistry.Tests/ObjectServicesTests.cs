@@ -27,7 +27,7 @@ namespace PPRNBregistry.Tests
 			using Platform p = new Platform().Adapter("PDM", null, "<Impl id=\"listicon\" value=\"TRUE\"/>")
 				.Adapter("Files", null, "<Impl id=\"IconModel\" value=\"com.quavanex.PPRNBregistry.services.implementation.PPRFileBasedIconModelImpl\"/>")
 				.Resource("graphic/icons/small/I_Part.gif", "").Resource("graphic/icons/normal/I_Part.gif", "")
-				.Resource("graphic/icons/small/I_PPRDefault.gif", "").Resource("graphic/icons/I_Bolt.gif", "").Resource("graphic/pdf.gif", "");
+				.Resource("graphic/icons/I_Bolt.gif", "").Resource("graphic/pdf.gif", "");
 			SettingsTests.Save(p.Env, "PPRNavigator", "IconsMTSettings",
 				"<IconsMTSettings><Icon name=\"pdf.gif\" types=\"pdf\"/><Icon name=\"missing.gif\" types=\"Gear\"/></IconsMTSettings>");
 

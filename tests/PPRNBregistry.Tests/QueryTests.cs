@@ -203,7 +203,7 @@ namespace PPRNBregistry.Tests
 			Assert.True(PPRQueryServices.isOpennessEnabled(p.Session));
 
 			CATPPRAccessError error = Assert.Throws<CATPPRAccessError>(() => PPRQueryServices.getCriteriaModel(p.Session, "Files"));
-			Assert.Equal("no_adapter_info_error (Files, CriteriaModel)", error.getMessage());
+			Assert.Equal("Adapter Files declares no CriteriaModel.", error.getMessage());
 		}
 
 		[Fact]
