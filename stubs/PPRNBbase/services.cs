@@ -56,14 +56,11 @@ namespace com.quavanex.PPRNBbase.utils
 	/// <summary>The base of the objects of the XML binding: a parent and children.</summary>
 	public abstract class PPRXmlBase : ICATXml
 	{
-		private readonly ICATXml _parent;
 		private java.util.Vector _children;
 
 		protected PPRXmlBase() { }
 
-		protected PPRXmlBase(ICATXml parent) { _parent = parent; }
-
-		public virtual ICATXml getParent() { return _parent; }
+		protected PPRXmlBase(ICATXml parent) { }
 
 		public abstract object getObject();
 

@@ -9,7 +9,6 @@ namespace java.io
 {
 	public class IOException : java.lang.Exception
 	{
-		public IOException() { }
 		public IOException(string message) : base(message) { }
 	}
 
@@ -46,8 +45,6 @@ namespace java.io
 	{
 		/// <summary>The next byte (0-255), or -1 at the end.</summary>
 		public abstract int read();
-
-		public virtual void close() { }
 	}
 
 	public class ByteArrayInputStream : InputStream
@@ -90,14 +87,6 @@ namespace java.io
 		/// <summary>Reads up to len characters into cbuf; -1 at the end.</summary>
 		public abstract int read(char[] cbuf, int off, int len);
 
-		public virtual int read()
-		{
-			char[] one = new char[1];
-			return read(one, 0, 1) == 1 ? one[0] : -1;
-		}
-
-		public virtual void close() { }
-
 		internal static string readAll(Reader reader)
 		{
 			StringBuilder sb = new StringBuilder();
@@ -132,8 +121,6 @@ namespace java.io
 		private readonly Encoding _encoding;
 		private StringReader _decoded;
 
-		public InputStreamReader(InputStream input) : this(input, new UTF8Encoding(false)) { }
-
 		public InputStreamReader(InputStream input, string encoding) : this(input, Encodings.forName(encoding)) { }
 
 		private InputStreamReader(InputStream input, Encoding encoding)
@@ -154,8 +141,6 @@ namespace java.io
 			}
 			return _decoded.read(cbuf, off, len);
 		}
-
-		public override void close() { _in.close(); }
 	}
 
 	public abstract class Writer
@@ -220,8 +205,6 @@ namespace java.io
 		internal PrintStream(Func<TextWriter> writer) { _writer = writer; }
 
 		public virtual void println(string text) { _writer().WriteLine(text); }
-
-		public virtual void println(object o) { println(o == null ? "null" : o.ToString()); }
 	}
 
 	public class PrintWriter
@@ -241,8 +224,6 @@ namespace java.io
 		public File(string path) { _path = path; }
 
 		public virtual string getPath() { return _path; }
-
-		public virtual string getName() { return Path.GetFileName(_path); }
 
 		public override string ToString() { return _path; }
 	}

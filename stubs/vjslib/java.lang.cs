@@ -101,8 +101,6 @@ namespace java.lang
 	{
 		private readonly global::System.Text.StringBuilder _buffer;
 
-		public StringBuffer() { _buffer = new global::System.Text.StringBuilder(); }
-
 		public StringBuffer(string text) { _buffer = new global::System.Text.StringBuilder(text); }
 
 		public StringBuffer append(string text) { _buffer.Append(text ?? "null"); return this; }

@@ -116,8 +116,6 @@ namespace java.util
 
 		public virtual int size() { return _map.Count; }
 
-		public virtual bool isEmpty() { return _map.Count == 0; }
-
 		public virtual void clear() { _map.Clear(); }
 
 		public virtual Enumeration keys() { return new SnapshotEnumeration(_map.Keys); }
@@ -205,8 +203,6 @@ namespace java.util
 	public class Date
 	{
 		private readonly long _time;
-
-		public Date() : this(System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()) { }
 
 		/// <summary>Milliseconds since 1970-01-01 UTC.</summary>
 		public Date(long time) { _time = time; }

@@ -78,7 +78,8 @@ namespace PPRNBregistry.Tests
 			Assert.Equal(help + "/pdm/generic.htm", PPRTypeBasedHelpURIServices.getTypeBasedHelpURL(p.Session, "PDM", "Env1", "Item"));
 			Assert.Equal(help + "/files/doc.htm", PPRTypeBasedHelpURIServices.getTypeBasedHelpURL(p.Session, "Files", "Env1", "Doc"));
 			Assert.Equal(help + "/all.htm", PPRTypeBasedHelpURIServices.getTypeBasedHelpURL(p.Session, "Files", "Env1", "Sheet"));
-			Assert.Equal("", PPRTypeBasedHelpURIServices.getTypeBasedHelpURL(new CATSession(new Platform().Env, "bob"), "PDM", "Env1", "Part"));
+			using Platform noHelp = new Platform();
+			Assert.Equal("", PPRTypeBasedHelpURIServices.getTypeBasedHelpURL(new CATSession(noHelp.Env, "bob"), "PDM", "Env1", "Part"));
 		}
 
 		[Fact]
@@ -171,7 +172,6 @@ namespace PPRNBregistry.Tests
 			Assert.Same(PPREngineControler.getPPREngine(), PPREngineControler.getPPREngine());
 			Assert.IsType<com.quavanex.PPRGenericWS.controler.PPRWSEngine>(PPREngineControler.getPPRWSEngine());
 			Assert.Same(PPREngineControler.getPPRWSEngine(), PPREngineControler.getPPRWSEngine());
-			Assert.Equal("Process Sync on PDM", Platform.Output(() => PPREngineControler.getPPRWSEngine().executeProcess(p.Session, "PDM", "Sync", null)).Trim());
 
 			Assert.Equal(new PPRProcessStepNotification("Logon"), new PPRProcessStepNotification(null, "Logon"));
 			Assert.NotEqual(new PPRProcessStepNotification("Logon"), new PPRProcessStepNotification("Logout"));

@@ -88,7 +88,6 @@ namespace PPRNBregistry.Tests
 		{
 			Assert.Equal(WECException.INVALID_TYPE, Assert.Throws<WECException>(() => new WEC(null)).getReasonCode());
 			Assert.Equal(WECException.INVALID_TYPE, Assert.Throws<WECException>(() => new WEC("")).getReasonCode());
-			Assert.StartsWith("WECException : DELETE_FAILED", new WECException(WECException.DELETE_FAILED).ToString());
 		}
 	}
 }

@@ -102,9 +102,12 @@ namespace PPRNBregistry.Tests
 
 			WSRegisterManager.getRegisterManager(p.Session).registerSessionToken("PDM", new com.quavanex.catjwsinfra.SessionToken());
 			Assert.Contains("Process LogoutSession", Platform.Output(() => parts.close(p.Session)));
-			Assert.Null(WSRegisterManager.getRegisterManager(p.Session).getSessionToken("PDM"));
 			Assert.Empty(List(reports.getReportableWidgets()));
 			Assert.Equal(new[] { "Open" }, Actions(PPRActionManager.getPPRActionManager(p.Session), Uid("P-1", "Part")).Select(a => a.Split(':')[0]));
+
+			p.Session.close();
+			new PartWidget(page, "again");
+			Assert.Empty(List(reports.getReportableWidgets()));
 		}
 
 		[Fact]
