@@ -53,7 +53,7 @@ namespace com.quavanex.PPRNBbase.utils
 		}
 	}
 
-	/// <summary>The base of the objects of the XML binding: a parent and children.</summary>
+	/// <summary>The base of the objects of the XML binding: their children.</summary>
 	public abstract class PPRXmlBase : ICATXml
 	{
 		private java.util.Vector _children;
