@@ -67,6 +67,22 @@ namespace PPRNBregistry.Tests
 		}
 
 		[Fact]
+		public void SmallContentReplacingExternalContentIsStoredWithTheWec()
+		{
+			using Platform p = new Platform();
+			WEC wec = Report(p.Session, "Big", WEC.MAX_SIZE_FOR_INTERNAL + 1);
+			wec.setSpecifications(p.Session, Bytes(WEC.MAX_SIZE_FOR_INTERNAL + 1, 5));
+			PortalUID before = WECServices.saveWEC(p.Session, wec);
+
+			wec.setSpecifications(p.Session, Bytes(10, 9));
+			wec.setResults(p.Session, Bytes(20, 11));
+			WEC restored = WECServices.restoreWEC(p.Session, WECServices.saveWEC(p.Session, wec));
+			Assert.Equal(Bytes(10, 9), restored.getSpecifications(p.Session));
+			Assert.Equal(Bytes(20, 11), restored.getResults(p.Session));
+			Assert.Equal(Bytes(WEC.MAX_SIZE_FOR_INTERNAL + 1, 7), WECServices.restoreWEC(p.Session, before).getResults(p.Session));
+		}
+
+		[Fact]
 		public void BookmarkedWecsAreFoundByMetadataAndType()
 		{
 			using Platform p = new Platform();

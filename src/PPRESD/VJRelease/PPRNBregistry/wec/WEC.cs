@@ -190,6 +190,9 @@ namespace com.quavanex.PPRNBregistry.wec
 				specID=WECPersistencyFactory.getWECPersistency(iSession).uploadDoc(iSession,
 										  getName()+"_SPECS", /* nickname */
 										  getType()+"."+ SPECIFICATIONS_MIMETYPE,specStorage);
+			} else if ( needSpecCommit && specStorage != null ) {
+				/* stored internally, the old external document stays with the WECs saved before */
+				specID=null;
 			}
 			needSpecCommit = false;
 
@@ -206,6 +209,8 @@ namespace com.quavanex.PPRNBregistry.wec
 				resultID=WECPersistencyFactory.getWECPersistency(iSession).uploadDoc(iSession,
 										getName()+"_RESULTS", /* nickname */
 										getType()+"."+RESULTS_MIMETYPE, resultStorage);
+			} else if ( needResultCommit && resultStorage != null ) {
+				resultID=null;
 			}
 			needResultCommit  = false;
 			
