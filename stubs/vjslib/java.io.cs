@@ -170,8 +170,6 @@ namespace java.io
 		private readonly Encoding _encoding;
 		private readonly StringBuilder _pending = new StringBuilder();
 
-		public OutputStreamWriter(OutputStream output) : this(output, new UTF8Encoding(false)) { }
-
 		public OutputStreamWriter(OutputStream output, string encoding) : this(output, Encodings.forName(encoding)) { }
 
 		private OutputStreamWriter(OutputStream output, Encoding encoding)

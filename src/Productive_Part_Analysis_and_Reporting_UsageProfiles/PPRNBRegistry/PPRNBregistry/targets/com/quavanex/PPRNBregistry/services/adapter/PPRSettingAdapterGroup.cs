@@ -119,7 +119,7 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 		public virtual void saveAdapterGroup(CATSetting settings, bool doSave)
 		{
 			java.io.ByteArrayOutputStream outputStream = new java.io.ByteArrayOutputStream();
-			java.io.Writer writer = new java.io.OutputStreamWriter(outputStream);
+			java.io.Writer writer = new java.io.OutputStreamWriter(outputStream, "UTF8");
 
 			sbyte[] adapterBytes = null;
 
