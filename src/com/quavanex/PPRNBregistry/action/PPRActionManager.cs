@@ -169,9 +169,9 @@ _trace.traceText(">>>>>>PPRActionManager actions[" + bc + "] actions[bc].addInCt
 }
 if (actions[bc].addInCtxMenu() || actions[bc].addInToolBar()) {
 bool addActionInMenu = false;
-if (forCtxMenu == 3) addActionInMenu = true;
-if (forCtxMenu == 1 && actions[bc].addInCtxMenu()) addActionInMenu = true;
-if (forCtxMenu == 2 && actions[bc].addInToolBar()) addActionInMenu = true;
+if (forCtxMenu == ActionMenuModel.BOTH) addActionInMenu = true;
+if (forCtxMenu == ActionMenuModel.CTXMENU && actions[bc].addInCtxMenu()) addActionInMenu = true;
+if (forCtxMenu == ActionMenuModel.TOOLBAR && actions[bc].addInToolBar()) addActionInMenu = true;
 if (addActionInMenu) {
 if (actions[bc].getInputType() > 9 || actions[bc].getInputType() < 10 && !multiSel) {
 string[] types = actions[bc].getAssociatedType();
@@ -465,7 +465,7 @@ public virtual ActionList[] getActionsList2(PortalUID[] uids) {
 if (_trace.isTracing(1)) {
 _trace.traceText("getActionsList 1 ");
 }
-return this.getActionsList(uids, null, null, 3);
+return this.getActionsList(uids, null, null, ActionMenuModel.BOTH);
 }
 public virtual ActionList[] getActionsList(PortalUID[] uids, PPRWidgetDialogContextIF iWidgetContext, ActionMenuModel amm, int forCtxMenu) {
 if (_trace.isTracing(1)) {
@@ -518,7 +518,7 @@ return null;
 /// </summary>
 public virtual ActionList[] getActionsList(PortalUID uid) {
 PortalUID[] uids = { uid };
-return this.getActionsList(uids, null, null, 3);
+return this.getActionsList(uids, null, null, ActionMenuModel.BOTH);
 }
 private java.util.Hashtable getActionsOnType(string iType) {
 java.util.Hashtable lstAction = null;

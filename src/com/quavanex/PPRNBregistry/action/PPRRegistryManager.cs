@@ -18,7 +18,7 @@ namespace com.quavanex.PPRNBregistry.action {
  this.adaptersCtrls = null;
  }
  
- private static PPRRegistryManager inst = (PPRRegistryManager)null;
+ private static PPRRegistryManager inst = null;
  private java.util.Hashtable adapterslist = null;
  private java.util.Hashtable adaptersCtrls = null;
  
@@ -227,11 +227,11 @@ _trace.traceText("PORTAL_SESSIONTYPE="+isPortletMode);
             {
               com.quavanex.PPRNBregistry.action.interfaces.ActionRepIF actionrep=((com.quavanex.PPRNBregistry.action.defaultkit.ActionRow)actionRepset.getRow()).getRep();
               bool ret=false;
-              if(forCtxMenu==3)
+              if(forCtxMenu==com.quavanex.PPRNBregistry.action.model.ActionMenuModel.BOTH)
                 ret=true;
-              if(forCtxMenu==1 && actionrep.addInCtxMenu())
+              if(forCtxMenu==com.quavanex.PPRNBregistry.action.model.ActionMenuModel.CTXMENU && actionrep.addInCtxMenu())
                 ret=true;
-              if(forCtxMenu==2 && actionrep.addInToolBar())
+              if(forCtxMenu==com.quavanex.PPRNBregistry.action.model.ActionMenuModel.TOOLBAR && actionrep.addInToolBar())
                 ret=true;
               if(ret==false)
                 continue;
@@ -252,24 +252,24 @@ _trace.traceText("PORTAL_SESSIONTYPE="+isPortletMode);
  {
 
         String str =  null;
-        Object adapter_1 =  null;
+        Object registeredAdapter =  null;
         java.util.Enumeration keys = adapterslist.keys();
         while ( keys.hasMoreElements() )
         {
             str = ( string ) keys.nextElement();
-            adapter_1 = adapterslist.get(str);
+            registeredAdapter = adapterslist.get(str);
             try
             {
               if(_trace.isTracing(1))
                 _trace.traceText("!!!! PPRRegistryManager getActionsOn "+str);
               
               com.quavanex.PPRNBregistry.action.defaultkit.ActionRepSet actionRepset2 = null;
-              if ( adapter_1 is com.quavanex.PPRNBregistry.action.interfaces.PPRContextualActionAdapterIF )
+              if ( registeredAdapter is com.quavanex.PPRNBregistry.action.interfaces.PPRContextualActionAdapterIF )
                 actionRepset2 =
-                 ( ( com.quavanex.PPRNBregistry.action.interfaces.PPRContextualActionAdapterIF ) adapter_1).getActionsOn(iSession, iWidgetContext, uids);
-              else if(adapter_1 is com.quavanex.PPRNBregistry.action.interfaces.ActionAdapterSessionIF)
+                 ( ( com.quavanex.PPRNBregistry.action.interfaces.PPRContextualActionAdapterIF ) registeredAdapter).getActionsOn(iSession, iWidgetContext, uids);
+              else if(registeredAdapter is com.quavanex.PPRNBregistry.action.interfaces.ActionAdapterSessionIF)
                 actionRepset2 =
-                 ( ( com.quavanex.PPRNBregistry.action.interfaces.ActionAdapterSessionIF ) adapter_1).getActionsOn(iSession, uids);
+                 ( ( com.quavanex.PPRNBregistry.action.interfaces.ActionAdapterSessionIF ) registeredAdapter).getActionsOn(iSession, uids);
                             
               if(actionRepset2!=null)
               while(actionRepset2.next())
@@ -278,11 +278,11 @@ _trace.traceText("PORTAL_SESSIONTYPE="+isPortletMode);
                    {
                       com.quavanex.PPRNBregistry.action.interfaces.ActionRepIF actionrep=((com.quavanex.PPRNBregistry.action.defaultkit.ActionRow)actionRepset2.getRow()).getRep();
                       bool ret=false;
-                      if(forCtxMenu==3)
+                      if(forCtxMenu==com.quavanex.PPRNBregistry.action.model.ActionMenuModel.BOTH)
                         ret=true;
-                      if(forCtxMenu==1 && actionrep.addInCtxMenu())
+                      if(forCtxMenu==com.quavanex.PPRNBregistry.action.model.ActionMenuModel.CTXMENU && actionrep.addInCtxMenu())
                         ret=true;
-                      if(forCtxMenu==2 && actionrep.addInToolBar())
+                      if(forCtxMenu==com.quavanex.PPRNBregistry.action.model.ActionMenuModel.TOOLBAR && actionrep.addInToolBar())
                         ret=true;
                       if(ret==false)
                         continue;
@@ -313,10 +313,10 @@ _trace.traceText("PORTAL_SESSIONTYPE="+isPortletMode);
      String isWPActionPanelEnable = java.lang.System.getProperties().getProperty("EnableO2AInWP", "true");
      if(isWPActionPanelEnable.Equals("true"))
      {
-     com.quavanex.catjdialog.CATDialog wsActionViewDialog = (com.quavanex.catjdialog.CATDialog)iSession.getVolatileProperty("ActionMenuModel.Container");
+     com.quavanex.catjdialog.CATDialog wsActionViewDialog = (com.quavanex.catjdialog.CATDialog)iSession.getVolatileProperty(com.quavanex.PPRNBregistry.action.model.ActionMenuModel.MENU_MODEL_CONTAINER_PROPERTY);
      if(wsActionViewDialog!=null)
      {
-        String webpageName = ((com.quavanex.catjdialog.CATDialog)com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(wsActionViewDialog)).getPath();
+        String webpageName = com.quavanex.catjdialog.CATDocumentManager.getDocumentManager(wsActionViewDialog).getPath();
         if(webpageName.StartsWith("/LCANavClient", StringComparison.Ordinal)||webpageName.StartsWith("/Root", StringComparison.Ordinal))
           return true;
      }

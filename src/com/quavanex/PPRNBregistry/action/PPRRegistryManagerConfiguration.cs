@@ -9,7 +9,7 @@ namespace com.quavanex.PPRNBregistry.action {
  
  public PPRRegistryManagerConfiguration()
  {
-  this.h_settings = (com.quavanex.PPRNBbase.resource.JExtProperties[])null;
+  this.h_settings = null;
  }
  
  public virtual void  destroy()
@@ -22,7 +22,7 @@ namespace com.quavanex.PPRNBregistry.action {
  {
    _trace.println("PPRRegistryManagerConfiguration init");
    System.String[] list_files =
-                      com.quavanex.catjsystem.CATUtilities.searchFileNames(iEnv.getValue("CATInstallPath", (System.String)null), "resources/pprregistry", ".settings");
+                      com.quavanex.catjsystem.CATUtilities.searchFileNames(iEnv.getValue("CATInstallPath", null), "resources/pprregistry", ".settings");
    if(list_files!=null)
    {
      this.h_settings = new com.quavanex.PPRNBbase.resource.JExtProperties[list_files.Length];
@@ -35,17 +35,16 @@ for(Int32 i = 0;
              try
              {
             this.h_settings[i] =
-                          new com.quavanex.PPRNBbase.resource.JExtProperties(iEnv, file, (java.util.Properties)null);
+                          new com.quavanex.PPRNBbase.resource.JExtProperties(iEnv, file, null);
             }
-            catch(java.io.IOException ioe)
+            catch(java.io.IOException e)
             {
-             java.io.IOException e = ioe;
                e.printStackTrace();
             }
       }
     } else {
       java.lang.System.err.println("list_file is null. No O2A actions available");
-      java.lang.System.err.println("InstallPath="+iEnv.getValue("CATInstallPath", (System.String)null));
+      java.lang.System.err.println("InstallPath="+iEnv.getValue("CATInstallPath", null));
       java.lang.System.err.println("System file separator="+java.lang.System.getProperty("file.separator"));
       java.lang.System.err.println("File.pathSeparator="+java.io.File.pathSeparator);
     }

@@ -26,7 +26,7 @@ namespace com.quavanex.PPRNBregistry.action {
  
  public RegistryActionServer()
  {
-  this._registryConfiguration = (PPRRegistryManagerConfiguration)null;
+  this._registryConfiguration = null;
  }
 }
 }

@@ -8,7 +8,7 @@ namespace com.quavanex.PPRNBregistry.action.defaultkit {
  public System.String[] _types = null;
  public System.String[] _excludedTypes = null;
  public System.String _icon = null;
- public Int32  inputType = 1;
+ public Int32  inputType = com.quavanex.PPRNBregistry.action.interfaces.ActionDescription.STRING;
  public bool _addInCtxMenu = true;
  public bool _addInToolBar = false;
 

@@ -191,7 +191,7 @@ namespace com.quavanex.PPRNBregistry.action.defaultkit
 						{
 							int[] to_get = (int[])sub_set.get(key);
 							int[] pos = new int[to_get.Length + 1];
-							java.lang.System.arraycopy((Object)to_get, 0, (Object)pos, 0, to_get.Length);
+							java.lang.System.arraycopy(to_get, 0, pos, 0, to_get.Length);
 							pos[to_get.Length] = set_lines.size()-1;
 							sub_set.put(key, pos);
 						}

@@ -560,7 +560,7 @@ namespace com.quavanex.PPRNBregistry.action.model
 				int idx_action = getActionListIndex(s_submenu);
 				if ( _trace.isTracing(CATIMonitor.TRACE_NOTICE))
 					_trace.traceText(">>>> getItems submenu index="+idx_action);
-				PPRNBregistry.action.type.ActionList iActionList = actionsList[idx_action];
+				ActionList iActionList = actionsList[idx_action];
 				int sze = iActionList.getNumberOfWidget();
 				v_actions = new java.util.Vector(sze);
 				//----------------------------
@@ -871,15 +871,13 @@ namespace com.quavanex.PPRNBregistry.action.model
 			String fullIconName = null;
 			try
 			{
-                    String prefsSearch = "JDialogPrefs"; 
-                    
 				if ( iIconName != null && iIconName.StartsWith("$/") )
 				{
 					fullIconName = iIconName;
 					if ( _container == null || _container is CATToolbar)
 					{
 						CATSetting setting = new CATSetting(_session.getEnv(), false);
-						if ( setting.getBoolean( prefsSearch, "Small", true) )
+						if ( setting.getBoolean( "JDialogPrefs", "Small", true) )
 							fullIconName = "icons/small";
 						else
 							fullIconName = "icons/normal";
@@ -889,9 +887,8 @@ namespace com.quavanex.PPRNBregistry.action.model
 						fullIconName = "icons/small"+iIconName.Substring(1);
 				}
 			}
-			catch(CATSettingException p)
+			catch(CATSettingException e)
 			{
-				CATSettingException e=p;
 				e.printStackTrace();
 			}
 			return fullIconName;

@@ -9,7 +9,7 @@ public class TableCtxtActionMenuModel : ActionMenuModel
 {
   
   public                     CATTable      _table;
-  public TableCtxtActionMenuModel(CATTable iTable) : base((CATDialog)iTable)
+  public TableCtxtActionMenuModel(CATTable iTable) : base(iTable)
   {
     _table = iTable;
   }

@@ -12,7 +12,7 @@ public class TableToolbarActionMenuModel : TypeActionMenuModel
 {
   public                     CATTable      _table;
   private                    bool          _checkSelectionNotEmpty = true;
-  public TableToolbarActionMenuModel(CATTable iTable, CATToolbar iToolbar, String iAdapter, String iEnv, String iType) : base((CATDialog)iToolbar)
+  public TableToolbarActionMenuModel(CATTable iTable, CATToolbar iToolbar, String iAdapter, String iEnv, String iType) : base(iToolbar)
   {
     _table = iTable;
     String [] adapter = new String [] { iAdapter };

@@ -36,7 +36,7 @@ public abstract class TypeActionMenuModel :
     _envrmnt = null;
   }
 
-  public TypeActionMenuModel(CATDialog container, String category) : base(container, category, 3)
+  public TypeActionMenuModel(CATDialog container, String category) : base(container, category, BOTH)
   {
     _type = null;
     _adapter = null;
@@ -49,7 +49,7 @@ public abstract class TypeActionMenuModel :
     _adapter = null;
     _envrmnt = null;
   }
-  public TypeActionMenuModel(CATDialog container, PPRWidgetDialogIF parent, String category) : base(container, parent, category, 3)
+  public TypeActionMenuModel(CATDialog container, PPRWidgetDialogIF parent, String category) : base(container, parent, category, BOTH)
   {
     _type = null;
     _adapter = null;
@@ -83,8 +83,8 @@ public abstract class TypeActionMenuModel :
           _session.removeVolatileProperty(MENU_MODEL_CONTAINER_PROPERTY);
       }
       
-      actionsList = manager.getActionsList(uids, _widgetContext, this, 3);
-      actionsSet  = manager.getExternalActionsList(_session, uids, _widgetContext, category, 3);
+      actionsList = manager.getActionsList(uids, _widgetContext, this, BOTH);
+      actionsSet  = manager.getExternalActionsList(_session, uids, _widgetContext, category, BOTH);
     }
   }
 
