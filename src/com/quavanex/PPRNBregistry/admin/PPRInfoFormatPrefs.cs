@@ -52,8 +52,8 @@ namespace com.quavanex.PPRNBregistry.admin
 			string result = null;
 			if (iSession != null)
 			{
-				CATSetting cATSetting = new CATSetting(iSession.getEnv(), false);
-				result = PPRInfoFormatPrefs.getDateFormatPattern(cATSetting);
+				CATSetting setting = new CATSetting(iSession.getEnv(), false);
+				result = PPRInfoFormatPrefs.getDateFormatPattern(setting);
 			}
 			return ((result != null) ? result : "yyyy/MM/dd HH:mm:ss");
 		}
@@ -82,8 +82,7 @@ namespace com.quavanex.PPRNBregistry.admin
 		[JavaFlags(25)]
 		public static DateFormat getCATDateFormat()
 		{
-			string dateFormatPattern = "yyyy-MM-dd";
-			return new SimpleDateFormat(dateFormatPattern);
+			return new SimpleDateFormat("yyyy-MM-dd");
 		}
 		
 		[JavaFlags(25)]
@@ -102,10 +101,10 @@ namespace com.quavanex.PPRNBregistry.admin
 				}
 				else if (o is string)
 				{
-					DateFormat cATDateFormat = PPRInfoFormatPrefs.getCATDateFormat();
+					DateFormat dateFormat = PPRInfoFormatPrefs.getCATDateFormat();
 					try
 					{
-						result = ((cATDateFormat != null) ? new CATDate(cATDateFormat.parse((string)o)) : null);
+						result = ((dateFormat != null) ? new CATDate(dateFormat.parse((string)o)) : null);
 					}
 					catch (ParseException ex)
 					{
@@ -154,8 +153,8 @@ namespace com.quavanex.PPRNBregistry.admin
 			string result = null;
 			if (iSession != null)
 			{
-				CATSetting cATSetting = new CATSetting(iSession.getEnv(), false);
-				result = PPRInfoFormatPrefs.getNumberFormatPattern(cATSetting);
+				CATSetting setting = new CATSetting(iSession.getEnv(), false);
+				result = PPRInfoFormatPrefs.getNumberFormatPattern(setting);
 			}
 			return ((result != null) ? result : SettingsDef.DEFAULT_NUMBER_FORMAT_PATTERN);
 		}

@@ -15,14 +15,14 @@ namespace com.quavanex.PPRNBregistry.controler
 		
 		private string _processKey;
 		
-		public PPRProcessStepNotification() : base("PPR Process Step Notification")
+		public PPRProcessStepNotification() : base(DESCR)
 		{
 			this._source = null;
 			this._exception = null;
 			this._processKey = null;
 		}
 		
-		public PPRProcessStepNotification(string iProcessKey) : base("PPR Process Step Notification")
+		public PPRProcessStepNotification(string iProcessKey) : base(DESCR)
 		{
 			this._source = null;
 			this._exception = null;
@@ -30,7 +30,7 @@ namespace com.quavanex.PPRNBregistry.controler
 			this._processKey = iProcessKey;
 		}
 		
-		public PPRProcessStepNotification(CATDialog source) : base("PPR Process Step Notification")
+		public PPRProcessStepNotification(CATDialog source) : base(DESCR)
 		{
 			this._source = null;
 			this._exception = null;
@@ -38,7 +38,7 @@ namespace com.quavanex.PPRNBregistry.controler
 			this._source = source;
 		}
 		
-		public PPRProcessStepNotification(CATDialog source, string iProcessKey) : base("PPR Process Step Notification")
+		public PPRProcessStepNotification(CATDialog source, string iProcessKey) : base(DESCR)
 		{
 			this._source = null;
 			this._exception = null;
@@ -62,24 +62,8 @@ namespace com.quavanex.PPRNBregistry.controler
 			bool result = false;
 			if (obj != null && obj.GetType() == this.GetType())
 			{
-				string b = ((PPRProcessStepNotification)obj).getProcessKey();
-				bool flag;
-				if (this._processKey == null)
-				{
-					if (b != null)
-					{
-						flag = false;
-					}
-					else
-					{
-						flag = true;
-					}
-				}
-				else
-				{
-					flag = this._processKey.Equals(b);
-				}
-				result = flag;
+				string processKey = ((PPRProcessStepNotification)obj).getProcessKey();
+				result = (this._processKey == null) ? (processKey == null) : this._processKey.Equals(processKey);
 			}
 			return result;
 		}

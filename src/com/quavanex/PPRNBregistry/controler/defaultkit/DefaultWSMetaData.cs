@@ -21,8 +21,7 @@ namespace com.quavanex.PPRNBregistry.controler.defaultkit
 			this.meta_columns = columns;
 			if (this.meta_columns != null)
 			{
-				int num = this.meta_columns.Length;
-				this.definitions = new WSColumnDefinition[num];
+				this.definitions = new WSColumnDefinition[this.meta_columns.Length];
 			}
 		}
 		
@@ -66,19 +65,19 @@ namespace com.quavanex.PPRNBregistry.controler.defaultkit
 		
 		public virtual int getColumnIndex(string name)
 		{
-			int num = -1;
+			int index = -1;
 			if (this.meta_columns != null && name != null)
 			{
-				int num2 = this.meta_columns.Length;
-				for (int i = 0; i < num2 && num == -1; i++)
+				int count = this.meta_columns.Length;
+				for (int i = 0; i < count && index == -1; i++)
 				{
 					if (name.Equals(this.meta_columns[i]))
 					{
-						num = i;
+						index = i;
 					}
 				}
 			}
-			return num;
+			return index;
 		}
 		
 		
@@ -88,10 +87,10 @@ namespace com.quavanex.PPRNBregistry.controler.defaultkit
 			{
 				return "";
 			}
-			int num = this.meta_columns[column].LastIndexOf("(", StringComparison.Ordinal);
-			if (num != -1)
+			int index = this.meta_columns[column].LastIndexOf("(", StringComparison.Ordinal);
+			if (index != -1)
 			{
-				return this.meta_columns[column].Substring(0, num);
+				return this.meta_columns[column].Substring(0, index);
 			}
 			return this.meta_columns[column];
 		}

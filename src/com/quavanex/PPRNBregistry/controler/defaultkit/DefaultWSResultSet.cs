@@ -117,8 +117,7 @@ namespace com.quavanex.PPRNBregistry.controler.defaultkit
 		{
 			if (this.set_lines != null && !this.set_lines.isEmpty())
 			{
-				int num = this.set_lines.size();
-				object[] array = new object[num];
+				object[] array = new object[this.set_lines.size()];
 				this.set_lines.copyInto(array);
 				CATSortServices.sort(array, new DefaultWSResultSet.ResultSetComparator(this, column), ascending);
 				this.set_lines.removeAllElements();
