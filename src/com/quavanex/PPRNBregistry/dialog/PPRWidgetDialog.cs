@@ -204,7 +204,7 @@ namespace com.quavanex.PPRNBregistry.dialog
 
 
 		public virtual PPRWidgetDialogContextIF getWidgetContext() {
-			return (PPRWidgetDialogContextIF) new PPRWidgetDialogContext(this);
+			return new PPRWidgetDialogContext(this);
 		}
 
 	} //PPRWidgetDialog

@@ -29,7 +29,7 @@ namespace com.quavanex.PPRNBregistry.report
 			{   while (allWidget.hasMoreElements())
 				{   CATDialog widget = (CATDialog) allWidget.nextElement() ;
 					if( widget is PPRWidgetDialog )
-						((CATCallbackSource)widget).removeCallback( ((PPRWidgetDialog)widget).getCloseNotification(),
+						widget.removeCallback( ((PPRWidgetDialog)widget).getCloseNotification(),
 							 this , "unregisterWidget", null);
 				}
 				this.i_widget.removeAllElements();
@@ -63,7 +63,7 @@ namespace com.quavanex.PPRNBregistry.report
 		public  virtual void  unregisterWidget(CATDialog iDialog, CATNotification iNotification, System.Object iData)
 		{   _trace.println( ">>>>PPRReportManager unregisterWidget notification ("+iDialog+")");
 			if( iDialog is PPRWidgetDialog )
-			{   ((CATCallbackSource)iDialog).removeCallback( ((PPRWidgetDialog)iDialog).getCloseNotification(),
+			{   iDialog.removeCallback( ((PPRWidgetDialog)iDialog).getCloseNotification(),
 					this , "unregisterWidget", null);
 				unregisterWidget((PPRWidgetDialog)iDialog);
 			}
@@ -85,7 +85,7 @@ namespace com.quavanex.PPRNBregistry.report
 				//             que cela soit un Dialoge Server Courant pour s'enregistrer
                 ((CATHookupNotification)iNotification).getObject() is ReportInterface )
 			{   PPRWidgetDialog widget = (PPRWidgetDialog) ((CATHookupNotification)iNotification).getObject() ;
-				((CATCallbackSource)widget).addCallback(widget.getCloseNotification(), this , "unregisterWidget", null);
+				widget.addCallback(widget.getCloseNotification(), this , "unregisterWidget", null);
 				if (this.i_widget == null )
 					this.i_widget = new java.util.Vector();
 				_trace.println( "registerWidget widget="+widget );

@@ -137,11 +137,9 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 			catch (System.Exception e)
 			{
 				java.lang.Throwable exceptions;
-				System.Exception raisedException;
 				CATPPRAccessError sessionException;
 
-				raisedException = e;
-				exceptions = ThrowableWrapper.wrapThrowable(raisedException);
+				exceptions = ThrowableWrapper.wrapThrowable(e);
 				sessionException = new CATPPRAccessError(exceptions, COMPONENT_NAME, "load_adapter_setting_error");
 				sessionException.setParameter(1, adapterID);
 
@@ -211,11 +209,9 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 			catch (System.Exception e)
 			{
 				java.lang.Throwable exceptions;
-				System.Exception raisedException;
 				CATPPRAccessError sessionException;
 
-				raisedException = e;
-				exceptions = ThrowableWrapper.wrapThrowable(raisedException);
+				exceptions = ThrowableWrapper.wrapThrowable(e);
 				sessionException = new CATPPRAccessError(exceptions, COMPONENT_NAME, "save_adapter_setting_error");
 				sessionException.setParameter(1, getName());
 
@@ -231,7 +227,7 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 		[JavaFlags(26)]
 		private static CATPPRNavServer getPPRNavServer(CATSession iSession)
 		{
-			CATPPRNavServer aNavServer = iSession != null ? (CATPPRNavServer)(object)CATServerManager.getServer(iSession.getEnv(), "CATPPRNavigator") : null;
+			CATPPRNavServer aNavServer = iSession != null ? (CATPPRNavServer)CATServerManager.getServer(iSession.getEnv(), "CATPPRNavigator") : null;
 			return aNavServer;
 		}
 
@@ -280,13 +276,11 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 
 			CATXMLNode setting;
 
-			System.Object _tmp = _adapterNode.getChildren();
-			java.util.Enumeration children = (java.util.Enumeration)_tmp;
+			java.util.Enumeration children = _adapterNode.getChildren();
 
 			while (children.hasMoreElements())
 			{
-				System.Object _tmp2 = children.nextElement();
-				setting = (CATXMLNode)_tmp2;
+				setting = (CATXMLNode)children.nextElement();
 
 				if (StringImpl.equals("Setting", setting.getTag()) && StringImpl.equals(paramName, setting.getAttributeValue("name")))
 					return setting;
@@ -297,8 +291,7 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 					java.util.Enumeration SubChildren = setting.getChildren();
 					while (SubChildren.hasMoreElements())
 					{
-						System.Object _tmp3 = SubChildren.nextElement();
-						CATXMLNode SubSetting = (CATXMLNode)_tmp3;
+						CATXMLNode SubSetting = (CATXMLNode)SubChildren.nextElement();
 						if (StringImpl.equals("Setting", SubSetting.getTag()) && StringImpl.equals(paramName, SubSetting.getAttributeValue("name")))
 						{
 							return SubSetting;
@@ -358,15 +351,15 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 		/// <returns>the value or the default value of the parameter</returns>
 		public virtual System.String getValue(System.String attributeName)
 		{
-			System.String value_Renamed = null;
+			System.String value = null;
 			CATXMLNode parameter = findParam(attributeName);
 			if (parameter != null)
 			{
-				value_Renamed = parameter.getAttributeValue("value");
-				if (value_Renamed == null)
-					value_Renamed = parameter.getAttributeValue("default");
+				value = parameter.getAttributeValue("value");
+				if (value == null)
+					value = parameter.getAttributeValue("default");
 			}
-			return value_Renamed;
+			return value;
 		}
 
 		/// <summary>
@@ -376,12 +369,12 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 		/// <returns>the default value of the parameter</returns>
 		public virtual System.String getDefaultValue(System.String attributeName)
 		{
-			System.String value_Renamed = null;
+			System.String value = null;
 			CATXMLNode parameter = findParam(attributeName);
 			if (parameter != null)
-				value_Renamed = parameter.getAttributeValue("default");
+				value = parameter.getAttributeValue("default");
 
-			return value_Renamed;
+			return value;
 		}
 
 		/// <summary>
@@ -418,15 +411,13 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 		[System.Obsolete]
 		public virtual int getParameterCount()
 		{
-			System.Object _tmp = _adapterNode.getChildren();
-			java.util.Enumeration children = (java.util.Enumeration)_tmp;
+			java.util.Enumeration children = _adapterNode.getChildren();
 			System.String attributeName;
 			int count = 0;
 
 			while (children.hasMoreElements())
 			{
-				System.Object _tmp2 = children.nextElement();
-				CATXMLNode setting = (CATXMLNode)_tmp2;
+				CATXMLNode setting = (CATXMLNode)children.nextElement();
 				attributeName = setting.getAttributeValue("name");
 
 				if ((StringImpl.equals("Setting", setting.getTag()) && !StringImpl.equals("OS", attributeName) && !StringImpl.equals("Port", attributeName) && !StringImpl.equals("Server", attributeName) && !StringImpl.equals("WebService", attributeName) && !StringImpl.equals("InitStep", attributeName)) == true)
@@ -436,8 +427,7 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 					java.util.Enumeration SubChildren = setting.getChildren();
 					while (SubChildren.hasMoreElements())
 					{
-						System.Object _tmp3 = SubChildren.nextElement();
-						CATXMLNode SubSetting = (CATXMLNode)_tmp3;
+						CATXMLNode SubSetting = (CATXMLNode)SubChildren.nextElement();
 						attributeName = SubSetting.getAttributeValue("name");
 						if ((StringImpl.equals("Setting", SubSetting.getTag()) && !StringImpl.equals("OS", attributeName) && !StringImpl.equals("Port", attributeName) && !StringImpl.equals("Server", attributeName) && !StringImpl.equals("WebService", attributeName) && !StringImpl.equals("InitStep", attributeName)) == true)
 							count++;
@@ -458,16 +448,14 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 		[System.Obsolete]
 		public virtual System.String[] getParameterNameList()
 		{
-			System.Object _tmp = _adapterNode.getChildren();
-			java.util.Enumeration children = (java.util.Enumeration)_tmp;
+			java.util.Enumeration children = _adapterNode.getChildren();
 			System.String attributeName;
 
 			java.util.Vector parameters = new java.util.Vector();
 
 			while (children.hasMoreElements())
 			{
-				System.Object _tmp2 = children.nextElement();
-				CATXMLNode setting = (CATXMLNode)_tmp2;
+				CATXMLNode setting = (CATXMLNode)children.nextElement();
 				attributeName = setting.getAttributeValue("name");
 
 				if ((StringImpl.equals("Setting", setting.getTag()) && !StringImpl.equals("OS", attributeName) && !StringImpl.equals("Port", attributeName) && !StringImpl.equals("Server", attributeName) && !StringImpl.equals("WebService", attributeName) && !StringImpl.equals("InitStep", attributeName)) == true)
@@ -479,8 +467,7 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 					java.util.Enumeration SubChildren = setting.getChildren();
 					while (SubChildren.hasMoreElements())
 					{
-						System.Object _tmp3 = SubChildren.nextElement();
-						CATXMLNode SubSetting = (CATXMLNode)_tmp3;
+						CATXMLNode SubSetting = (CATXMLNode)SubChildren.nextElement();
 						attributeName = SubSetting.getAttributeValue("name");
 						if ((StringImpl.equals("Setting", SubSetting.getTag()) && !StringImpl.equals("OS", attributeName) && !StringImpl.equals("Port", attributeName) && !StringImpl.equals("Server", attributeName) && !StringImpl.equals("WebService", attributeName) && !StringImpl.equals("InitStep", attributeName)) == true)
 						{
@@ -544,8 +531,7 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 
 				while (keys.hasMoreElements())
 				{
-					System.Object _tmp = keys.nextElement();
-					System.String key = (System.String)_tmp;
+					System.String key = (System.String)keys.nextElement();
 					setValue(key, (moreParams.get(key)).ToString());
 				}
 			}
@@ -588,12 +574,10 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 			System.Text.StringBuilder res = new System.Text.StringBuilder();
 			if (_adapterNode != null)
 			{
-				System.Object _tmp = _adapterNode.getChildren();
-				java.util.Enumeration children = (java.util.Enumeration)_tmp;
+				java.util.Enumeration children = _adapterNode.getChildren();
 				while (children.hasMoreElements())
 				{
-					System.Object _tmp2 = children.nextElement();
-					CATXMLNode setting = (CATXMLNode)_tmp2;
+					CATXMLNode setting = (CATXMLNode)children.nextElement();
 					System.String attributeName = setting.getAttributeValue("name");
 					if (StringImpl.equals("Setting", setting.getTag()) && attributeName != null)
 						res.Append("[" + attributeName + "]=[value=[" + (setting.getAttributeValue("value") ?? "null") + "],default=[" + (setting.getAttributeValue("default") ?? "null") + "]]" + (separator ?? "null") + ""); //$NON-NLS-1$ //$NON-NLS-2$ //$NON-NLS-3$ //$NON-NLS-4$
@@ -602,8 +586,7 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 						java.util.Enumeration SubChildren = setting.getChildren();
 						while (SubChildren.hasMoreElements())
 						{
-							System.Object _tmp3 = SubChildren.nextElement();
-							CATXMLNode SubSetting = (CATXMLNode)_tmp3;
+							CATXMLNode SubSetting = (CATXMLNode)SubChildren.nextElement();
 							attributeName = SubSetting.getAttributeValue("name");
 							if (StringImpl.equals("Setting", SubSetting.getTag()) && attributeName != null)
 								res.Append("[" + attributeName + "]=[value=[" + (SubSetting.getAttributeValue("value") ?? "null") + "],default=[" + (SubSetting.getAttributeValue("default") ?? "null") + "]]" + (separator ?? "null") + ""); //$NON-NLS-1$ //$NON-NLS-2$ //$NON-NLS-3$ //$NON-NLS-4$

@@ -22,12 +22,10 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 
 			if (node != null)
 			{
-				System.Object _tmp = node.getChildren();
-				java.util.Enumeration children = (java.util.Enumeration)_tmp;
+				java.util.Enumeration children = node.getChildren();
 				while (children.hasMoreElements())
 				{
-					System.Object _tmp2 = children.nextElement();
-					CATXMLNode adapter = (CATXMLNode)_tmp2;
+					CATXMLNode adapter = (CATXMLNode)children.nextElement();
 					if (adapter.tagIs("Adapter"))
 					{
 						System.String adapterName = adapter.getAttributeValue("Name");
@@ -42,12 +40,10 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 		{
 			CATXMLNode result = new CATXMLNode("Adapters");
 
-			System.Object _tmp = adapters.elements();
-			java.util.Enumeration adapterList = (java.util.Enumeration)_tmp;
+			java.util.Enumeration adapterList = adapters.elements();
 			while (adapterList.hasMoreElements())
 			{
-				System.Object _tmp2 = adapterList.nextElement();
-				System.String adapterName = (System.String)_tmp2;
+				System.String adapterName = (System.String)adapterList.nextElement();
 
 				CATXMLNode adapter = new CATXMLNode("Adapter");
 				adapter.setAttr("Name", adapterName);
@@ -87,11 +83,9 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 			catch (System.Exception e)
 			{
 				java.lang.Throwable exceptions;
-				System.Exception raisedException;
 				CATPPRAccessError sessionException;
 
-				raisedException = e;
-				exceptions = ThrowableWrapper.wrapThrowable(raisedException);
+				exceptions = ThrowableWrapper.wrapThrowable(e);
 				sessionException = new CATPPRAccessError(exceptions, COMPONENT_NAME, "load_adapters_setting_error");
 
 				throw sessionException;
@@ -151,11 +145,9 @@ namespace com.quavanex.PPRNBregistry.services.adapter
 			catch (System.Exception e)
 			{
 				java.lang.Throwable exceptions;
-				System.Exception raisedException;
 				CATPPRAccessError sessionException;
 
-				raisedException = e;
-				exceptions = ThrowableWrapper.wrapThrowable(raisedException);
+				exceptions = ThrowableWrapper.wrapThrowable(e);
 				sessionException = new CATPPRAccessError(exceptions, COMPONENT_NAME, "save_adapters_setting_error");
 
 				throw sessionException;

@@ -47,7 +47,7 @@ namespace com.quavanex.PPRNBregistry.icon.registry.model
 
 		public  override void  getKeys(int iOffset, String[] oKeys)
 		{   for (int i=0; i<oKeys.Length; i++)
-				oKeys[i] = ((System.Int32)(i+iOffset)).ToString();
+				oKeys[i] = (i+iOffset).ToString();
 		}
 
 		public  override int getColumnCount()
