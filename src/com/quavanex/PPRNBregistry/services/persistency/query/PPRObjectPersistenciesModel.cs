@@ -264,7 +264,7 @@ namespace com.quavanex.PPRNBregistry.services.persistency.query
 					indices[1] = buf.ToString();
 					buf = new java.lang.StringBuffer("");
 		
-					string temp = "EZQUERY";
+					string mask = "EZQUERY";
 					if (criteria.getSearchType() == 1)
 					{
 						indices[0] = criteria.getSearchString();
@@ -273,10 +273,10 @@ namespace com.quavanex.PPRNBregistry.services.persistency.query
 					{
 						if (criteria.getSearchType() == 2)
 						{
-							temp = "QUERY";
+							mask = "QUERY";
 						} //- criteria.getSearchType() == 2
 		
-							PPRAttributesDefinitionIF attrDef = criteriaModel.getAttributesDefinition(_session,criteria.getEnvironment(),criteria.getTypeName(),temp);
+							PPRAttributesDefinitionIF attrDef = criteriaModel.getAttributesDefinition(_session,criteria.getEnvironment(),criteria.getTypeName(),mask);
 							int nbc = criteria.getNumConditions();
 							PPRCriteriaCondition cdtn = null;
 		

@@ -137,7 +137,7 @@ namespace com.quavanex.PPRNBregistry.services.persistency.query
 			buff.append("adapter:").append(_adapterId).append(",");
 			buff.append("shared:").append(_isShared).append(",");
 			buff.append("queryname:").append(_queryName).append(",");
-			buff.append("criteria:").append((object)_criteria);
+			buff.append("criteria:").append(_criteria);
 			buff.append("]");
 			
 			return buff.ToString();

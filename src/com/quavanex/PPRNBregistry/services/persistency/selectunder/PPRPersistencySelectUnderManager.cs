@@ -54,7 +54,7 @@ namespace com.quavanex.PPRNBregistry.services.persistency.selectunder
 			if( !_valid )
 			{
 				CATPPRAccessError err = new CATPPRAccessError
-					((Throwable) null, COMPONENT_NAME, "persist_query_conn_error");
+					(null, COMPONENT_NAME, "persist_query_conn_error");
 				if( _connectionName == null )
 					err.setParameter( 1 , "Null");
 				else
@@ -81,7 +81,7 @@ namespace com.quavanex.PPRNBregistry.services.persistency.selectunder
 			if( isConnectionValid() )
 			{
 				sel.doStore( _connectionName );
-				sel.setSaveStatus( 4 );
+				sel.setSaveStatus( PPRPersistencySelectUnder.SAVED );
 			
 				_trace.traceText("PPRPersistencySelectUnderManager.store("+sel+") done!");
 			}					
@@ -99,7 +99,7 @@ namespace com.quavanex.PPRNBregistry.services.persistency.selectunder
 			if( isConnectionValid() )
 			{
 				sel.doDelete( _connectionName );
-				sel.setSaveStatus( 5 );
+				sel.setSaveStatus( PPRPersistencySelectUnder.TO_IGNORE );
 			
 				_trace.traceText("PPRPersistencySelectUnderManager.delete("+sel.getId()+") done!");
 			}					
@@ -133,7 +133,7 @@ namespace com.quavanex.PPRNBregistry.services.persistency.selectunder
 			if( isConnectionValid() )
 			{
 				sel.doUpdate( _connectionName );
-				sel.setSaveStatus( 4 );
+				sel.setSaveStatus( PPRPersistencySelectUnder.SAVED );
 			
 				_trace.traceText("PPRPersistencySelectUnderManager.update("+sel+") done!");
 			}					
@@ -175,7 +175,7 @@ namespace com.quavanex.PPRNBregistry.services.persistency.selectunder
 					sel.setSelectionName((string)row[3]);
 					break;
 			}
-			sel.setSaveStatus( 4 );
+			sel.setSaveStatus( PPRPersistencySelectUnder.SAVED );
 			
 			if( _trace.isTracing(1) )
 				_trace.traceText("PPRPersistencySelectUnderManager getFromResultSet sel=" + sel);
@@ -220,7 +220,7 @@ namespace com.quavanex.PPRNBregistry.services.persistency.selectunder
 											, bool isCount, bool isLightLoading )
 			//throws CATPPRAccessError
 		{
-			object retObj = (isCount) ? ((object)new Integer(0)) : ((object)new Vector());
+			object retObj = (isCount) ? new Integer(0) : new Vector();
 			
 			if( isConnectionValid() )
 			{
@@ -295,8 +295,7 @@ namespace com.quavanex.PPRNBregistry.services.persistency.selectunder
 
 					if( adapterId == null )
 					{
-						int nbcolumns2 = (isLightLoading) ? 5 : 6;
-						cols = new string[nbcolumns2] ;
+						cols = new string[(isLightLoading) ? 5 : 6] ;
 						cols[0] = "Id";
 						cols[1] = "Username";
 						cols[2] = "AdapterID";
@@ -307,8 +306,7 @@ namespace com.quavanex.PPRNBregistry.services.persistency.selectunder
 					}
 					else
 					{
-						int nbcolumns3 = (isLightLoading) ? 4 : 5;
-						cols = new string[nbcolumns3] ;
+						cols = new string[(isLightLoading) ? 4 : 5] ;
 						cols[0] = "Id";
 						cols[1] = "Username";
 						cols[2] = "Shared";
