@@ -95,14 +95,14 @@ namespace com.quavanex.PPRNBregistry.services.query
 			{
 				switch( settingQuery.getSettingQueryType() )
 				{
-				   case 2 :
+				   case PPRSettingQuery.USER_PERSIST :
 						PPRPersistencyQuery persistentQuery = 
 							settingQuery.getPersistentQuery();
 						if( persistentQuery != null )
 							criteria = persistentQuery.getCriteria();
 						break;
 	
-				   case 1 :
+				   case PPRSettingQuery.ADMIN_SETTING :
 						criteria = new PPRCriteria(settingQuery.getQueryType()); 
 						criteria.setAdapter(settingQuery.getAdapter());
 						setDefaultCaseSensitivity (iSession, criteria, "EZQUERY");

@@ -121,7 +121,7 @@ namespace com.quavanex.PPRNBregistry.services.query
 		/// <java-flags 25 </java-flags>
 		public static PPRSettingQuery buildPPRSettingQuery(CATSession session, PortalUID portalUid, int queryType)
 		{
-			return buildPPRSettingQuery(session, portalUid, (string)null, queryType);
+			return buildPPRSettingQuery(session, portalUid, null, queryType);
 		}
 
 		/// <summary> Description of the Method.
@@ -423,7 +423,7 @@ namespace com.quavanex.PPRNBregistry.services.query
 			String settingQueryType = portalUid.getType();
 			if("QUERYXMLDlg".Equals(settingQueryType))
 			{
-				PPRSettingQueryGroup queryGroup = PPRSettingQueryGroup.loadQueryGroup(session, "QuerySettings");
+				PPRSettingQueryGroup queryGroup = PPRSettingQueryGroup.loadQueryGroup(session, PPRSettingQueryGroup.OLD_SETTING_NAME);
 				if(queryGroup != null)
 				{
 					query = queryGroup.getSettingQuery(portalUid);

@@ -69,7 +69,7 @@ namespace com.quavanex.PPRNBregistry.services.query
 		/// </returns>
 		private static PPRSettingQueryGroup readOldQueries(java.io.Reader reader)
 		{
-			oldXmlApplication.setXmlLocation((String) null);
+			oldXmlApplication.setXmlLocation(null);
 			PPRSettingQueryGroup query = (PPRSettingQueryGroup)oldXmlApplication.readXmlStream(reader);
 			return query;
 		}
@@ -83,7 +83,7 @@ namespace com.quavanex.PPRNBregistry.services.query
 		/// </returns>
 		private static PPRSettingQueryGroup readQueries(java.io.Reader reader)
 		{
-			xmlApplication.setXmlLocation((String) null);
+			xmlApplication.setXmlLocation(null);
 			PPRSettingQueryGroup query = (PPRSettingQueryGroup)xmlApplication.readXmlStream(reader);
 			return query;
 		}
@@ -355,8 +355,7 @@ namespace com.quavanex.PPRNBregistry.services.query
 					}
 				}
 			}
-			long count = categoryWidgets.size();
-			accessWidgets = new String[(int) count];
+			accessWidgets = new String[categoryWidgets.size()];
 			categoryWidgets.copyInto(accessWidgets);
 			return accessWidgets;
 		}
