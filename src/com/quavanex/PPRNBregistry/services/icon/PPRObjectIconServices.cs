@@ -57,7 +57,7 @@ namespace com.quavanex.PPRNBregistry.services.icon
         Boolean ret = true;
         String listIcon = (String)iSession.getVolatileProperty("PPRObjectIconServices.IistIcon." + iAdapter);
         if (listIcon == null) {
-            listIcon = (String)WSRegisterManager.getRegisterManager(CATSession.getCurrentSession())
+            listIcon = WSRegisterManager.getRegisterManager(CATSession.getCurrentSession())
                           .getImplPropertyForAdapter(CATSession.getCurrentSession(), iAdapter, "listicon");
             if (listIcon == null || listIcon.ToLower()=="false"){
                 ret = false;

@@ -61,7 +61,7 @@ namespace com.quavanex.PPRNBregistry.services.implementation
                      String fadapter = helpBind.getAttr("Adapter", "ALL");
                   
                      // For each XMLHelp file, builds a hashtable with [adapter+type,URL]
-                     java.util.Enumeration helpEnum = ((CATXmlDefaultNode)helpBind).getChildren();
+                     java.util.Enumeration helpEnum = helpBind.getChildren();
                      while (helpEnum.hasMoreElements())
                      {
                         CATXMLNode node = (CATXMLNode) helpEnum.nextElement();
