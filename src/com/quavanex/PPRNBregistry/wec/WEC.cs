@@ -220,7 +220,7 @@ namespace com.quavanex.PPRNBregistry.wec
 		/* STATIC METHODS */
 		
 		/**
-		*  Static method to transform to a XML <tt>CATXMNode</tt> object from WEC object
+		*  Static method to transform to a XML <tt>CATXMLNode</tt> object from WEC object
 		* @param wec  WEC object to transform.
 		*/
 		public static CATXMLNode exportToXMLDocument(CATSession iSession, WEC wec) 
@@ -260,7 +260,6 @@ namespace com.quavanex.PPRNBregistry.wec
 				CATXMLNode spce=new CATXMLNode("Content");
 				spce.setAttr("id","specification");
 				if ( wec.specID != null ) {
-					spce.setAttr("storage","external");
 					spce.setAttr("storage","external");
 					spce.setContent(wec.specID.ToString());
 				} else {
@@ -336,11 +335,11 @@ namespace com.quavanex.PPRNBregistry.wec
 						if ( "specification".Equals(id) || "result".Equals(id) ) {
 						if ( "internal".Equals(storage) ) 
  {
-							String uuCode=node.getContent();
-							if ( uuCode != null ) {
+							String encodedContent=node.getContent();
+							if ( encodedContent != null ) {
 								if ( id.Equals("specification") )
-								wec.specStorage=CATBase64Utils.decode(uuCode);
-								else wec.resultStorage=CATBase64Utils.decode(uuCode);
+								wec.specStorage=CATBase64Utils.decode(encodedContent);
+								else wec.resultStorage=CATBase64Utils.decode(encodedContent);
 }
 } else if ( "external".Equals(storage) ) {
 							       String uid=node.getContent();

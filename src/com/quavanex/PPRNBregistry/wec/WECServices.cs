@@ -56,7 +56,7 @@ namespace com.quavanex.PPRNBregistry.wec
 		public static WEC restoreWEC(CATSession iSession,PortalUID pUid) 
 		{
 			
-			if ( pUid != null && "wec".Equals(pUid.getAdapter()) && pUid.getID() != null ) {
+			if ( pUid != null && WEC.ADAPTER_NAME.Equals(pUid.getAdapter()) && pUid.getID() != null ) {
 				PortalUID uid=PortalUID.getPortalUID(pUid.getID());
 
 				sbyte []buffer=WECPersistencyFactory.getWECPersistency(iSession).loadDoc(iSession, uid);
@@ -93,7 +93,7 @@ namespace com.quavanex.PPRNBregistry.wec
 		public static void deleteWEC(CATSession iSession,PortalUID pUid) 
 		{
 			
-			if ( pUid != null && "wec".Equals(pUid.getAdapter()) && pUid.getID() != null ) {
+			if ( pUid != null && WEC.ADAPTER_NAME.Equals(pUid.getAdapter()) && pUid.getID() != null ) {
 				PortalUID uid=PortalUID.getPortalUID(pUid.getID());
 				if ( uid == null ) return;
 				

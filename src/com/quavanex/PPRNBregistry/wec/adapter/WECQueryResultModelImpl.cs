@@ -24,13 +24,13 @@ namespace com.quavanex.PPRNBregistry.wec.adapter
 
 			PPRAttributesDefinition attributes=new PPRAttributesDefinition(2);
 
-			PPRAttributeDefinition referenceColumn=new PPRAttributeDefinition((PPRNLSStringIF)getAttributeNLSName(catalog,"Name"),0);
+			PPRAttributeDefinition referenceColumn=new PPRAttributeDefinition(getAttributeNLSName(catalog,"Name"),0);
 			referenceColumn.setOperators(new PPRNLSStringArray(new String[] { "=" }));
 
 			attributes.add(referenceColumn);
 			
 			if ( "READ".Equals(iMask) ) {
-				PPRAttributeDefinition descriptionColumn=new PPRAttributeDefinition((PPRNLSStringIF)getAttributeNLSName(catalog,"Description"),0);
+				PPRAttributeDefinition descriptionColumn=new PPRAttributeDefinition(getAttributeNLSName(catalog,"Description"),0);
 				attributes.add(descriptionColumn);
 			} 
 			

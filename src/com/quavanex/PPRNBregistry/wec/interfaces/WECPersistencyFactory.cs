@@ -16,7 +16,7 @@ namespace com.quavanex.PPRNBregistry.wec.interfaces
             String resp    = null;
             try
             {
-                PPRSettingAdapter settingAdapter = PPRSettingAdapter.loadSettingAdapter(iSession, "wec");
+                PPRSettingAdapter settingAdapter = PPRSettingAdapter.loadSettingAdapter(iSession, WEC.ADAPTER_NAME);
                 resp = settingAdapter.getValue("Repository");
                 Console.WriteLine("Settings WEC Repository id=" + resp);
 
