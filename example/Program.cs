@@ -60,7 +60,7 @@ static class Program
 			uids.Add(uid);
 		}
 		CATToolbar toolbar = new CATToolbar(new CATDocumentManager(session, "Root"), "Actions");
-		ActionMenuModel model = new ActionMenuModel(toolbar, (string)null, ActionMenuModel.BOTH);
+		ActionMenuModel model = new ActionMenuModel(toolbar, null, ActionMenuModel.BOTH);
 		model.setObjectUID(session, uids.ToArray());
 
 		Console.WriteLine("Actions on " + string.Join(", ", uids) + ":");

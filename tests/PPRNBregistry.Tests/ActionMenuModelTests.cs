@@ -31,7 +31,7 @@ namespace PPRNBregistry.Tests
 			PartWidget parts = new PartWidget(page, "parts");
 			AssemblyWidget assemblies = new AssemblyWidget(page, "assemblies");
 			CATToolbar toolbar = new CATToolbar(page, "tools");
-			ActionMenuModel model = new ActionMenuModel(toolbar, (string)null, ActionMenuModel.BOTH);
+			ActionMenuModel model = new ActionMenuModel(toolbar, null, ActionMenuModel.BOTH);
 			model.setObjectUID(p.Session, ActionRegistryTests.PART);
 
 			Assert.Equal(new[] { "_sub_PartWidget.OpenPerformed.2", "_main_PartWidget.ComparePerformed.10",
@@ -66,8 +66,8 @@ namespace PPRNBregistry.Tests
 			prefs.setXML("JDialogPrefs", "Small", com.ms.vjsharp.lang.StringImpl.getBytes("false"), 0);
 			prefs.saveRepo("JDialogPrefs");
 			CATDocumentManager page = new CATDocumentManager(p.Session, "Root");
-			ActionMenuModel inToolbar = new ActionMenuModel(new CATToolbar(page, "tools"), (string)null, ActionMenuModel.BOTH);
-			ActionMenuModel inMenu = new ActionMenuModel(new Menu(page, "menu"), (string)null, ActionMenuModel.BOTH);
+			ActionMenuModel inToolbar = new ActionMenuModel(new CATToolbar(page, "tools"), null, ActionMenuModel.BOTH);
+			ActionMenuModel inMenu = new ActionMenuModel(new Menu(page, "menu"), null, ActionMenuModel.BOTH);
 			inToolbar.setObjectUID(p.Session, ActionRegistryTests.PART);
 			inMenu.setObjectUID(p.Session, ActionRegistryTests.PART);
 			Assert.Equal("icons/normal/I_Export.gif", inToolbar.getItemIcon("_mainset_Files_Export", null));

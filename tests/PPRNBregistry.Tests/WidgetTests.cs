@@ -29,9 +29,9 @@ namespace PPRNBregistry.Tests
 			using Platform p = new Platform().Resource("pprregistry/files.settings", ActionRegistryTests.FILES);
 			Menu menu = new Menu(new CATDocumentManager(p.Session, "Root"), "menu");
 			PPRGroupMenuModel group = new PPRGroupMenuModel(menu);
-			ActionMenuModel parts = new ActionMenuModel(menu, (string)null, ActionMenuModel.CTXMENU);
+			ActionMenuModel parts = new ActionMenuModel(menu, null, ActionMenuModel.CTXMENU);
 			parts.setObjectUID(p.Session, new[] { Uid("P-1", "Part") });
-			ActionMenuModel docs = new ActionMenuModel(menu, (string)null, ActionMenuModel.TOOLBAR);
+			ActionMenuModel docs = new ActionMenuModel(menu, null, ActionMenuModel.TOOLBAR);
 			docs.setObjectUID(p.Session, new[] { Uid("D-1", "Document") });
 			group.registerMenuModel("parts", parts);
 			group.registerMenuModel("docs", docs);

@@ -189,8 +189,8 @@ else ret = this.isTypeInList(uid, types, 0, lstOK);
 else ret = this.isTypeInList(uid, types, 0, lstOK);
 }
 if (ret) {
-int anInt = lstOK.size();
-for (int ij = 0; ij < anInt; ij++) {
+int typeCount = lstOK.size();
+for (int ij = 0; ij < typeCount; ij++) {
 System.String currentType = (System.String)lstOK.elementAt(ij);
 if (_trace.isTracing(1)) {
 _trace.traceText(">>>>>>PPRActionManager type=" + currentType + " action=" + actions[bc].getActionName());
@@ -224,10 +224,10 @@ _trace.traceText(">>>>PPRActionManager No Action");
 }
 private bool isTypeInList(PortalUID[] uids, string[] types, int severity, java.util.Vector lstOK) {
 bool ret = true;
-int anInt = uids.Length;
-if (anInt == 0)
+int uidCount = uids.Length;
+if (uidCount == 0)
 ret = false;
-for (int ij = 0; ij < anInt && ret != false; ij++)
+for (int ij = 0; ij < uidCount && ret != false; ij++)
 if (uids[ij] != null) {
 string type = uids[ij].getType();
 if (type != null) {
