@@ -65,6 +65,7 @@ namespace PPRNBregistry.Tests
 			pdf.addParameter("Extension", "PDF");
 			Assert.Equal(new[] { "Open:AssemblyWidget.OpenPerformed.3", "Report:AssemblyWidget.print.1" }, Actions(manager, pdf));
 			Assert.Equal(new[] { "Compare:PartWidget.ComparePerformed.10" }, Actions(manager, Uid("P-1", "Part"), Uid("P-2", "Part")));
+			Assert.Empty(Actions(manager, Uid("P-1", "Part"), Uid("T-1", "PartTemplate")));
 
 			manager.fireAction(page, null, "PartWidget.OpenPerformed.2", new[] { Uid("P-1", "Part") });
 			manager.fireAction(page, null, "PartWidget.ComparePerformed.10", new[] { Uid("P-1", "Part"), Uid("P-2", "Part") });
@@ -75,7 +76,7 @@ namespace PPRNBregistry.Tests
 		}
 
 		[Fact]
-		public void WidgetOfAnotherPageIsNeitherListedNorFired()
+		public void OnlyTheFirstWidgetOfItsPlaceOnThePageIsFired()
 		{
 			using Platform p = new Platform();
 			CATDocumentManager page = new CATDocumentManager(p.Session, "Root"), other = new CATDocumentManager(p.Session, "Other");
@@ -86,6 +87,11 @@ namespace PPRNBregistry.Tests
 			Assert.DoesNotContain(actions, a => a.getListenerID(0).StartsWith("PartWidget"));
 			manager.fireAction(page, null, "PartWidget.OpenPerformed.2", new[] { Uid("P-1", "Part") });
 			Assert.Empty(parts.Calls);
+
+			PartWidget first = new PartWidget(page, "parts"), second = new PartWidget(page, "parts");
+			manager.getActionsList(new[] { Uid("P-1", "Part") }, null, null, 3);
+			manager.fireAction(page, null, "PartWidget.OpenPerformed.2", new[] { Uid("P-1", "Part") });
+			Assert.Equal((1, 0), (first.Calls.Count, second.Calls.Count));
 		}
 
 		[Fact]
@@ -103,9 +109,12 @@ namespace PPRNBregistry.Tests
 			WSRegisterManager.getRegisterManager(p.Session).registerSessionToken("PDM", new com.quavanex.catjwsinfra.SessionToken());
 			Assert.Contains("Process LogoutSession", Platform.Output(() => parts.close(p.Session)));
 			Assert.Empty(List(reports.getReportableWidgets()));
-			Assert.Equal(new[] { "Open" }, Actions(PPRActionManager.getPPRActionManager(p.Session), Uid("P-1", "Part")).Select(a => a.Split(':')[0]));
+			PPRActionManager manager = PPRActionManager.getPPRActionManager(p.Session);
+			Assert.Equal(new[] { "Open" }, Actions(manager, Uid("P-1", "Part")).Select(a => a.Split(':')[0]));
 
 			p.Session.close();
+			Assert.False(manager.isControllerAvailable("PartWidget", null));
+			manager.fireAction(page, null, "PartWidget.OpenPerformed.2", new[] { Uid("P-1", "Part") });
 			new PartWidget(page, "again");
 			Assert.Empty(List(reports.getReportableWidgets()));
 		}

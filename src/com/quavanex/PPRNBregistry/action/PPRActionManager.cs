@@ -155,7 +155,7 @@ this.provider.put(widget.getCtrlName(), hWLst);
 }
 else {
 java.util.Hashtable hWLst = (java.util.Hashtable)this.provider.get(widget.getCtrlName());
-if (!hWLst.contains(iD)) {
+if (!hWLst.containsKey(iD)) {
 hWLst.put(iD, widget);
 }
 }
@@ -227,7 +227,7 @@ bool ret = true;
 int uidCount = uids.Length;
 if (uidCount == 0)
 ret = false;
-for (int ij = 0; ij < uidCount && ret != false; ij++)
+for (int ij = 0; ij < uidCount && (ret != false || severity == 1); ij++)
 if (uids[ij] != null) {
 string type = uids[ij].getType();
 if (type != null) {
@@ -379,8 +379,8 @@ return false;
 /// </summary>
 public virtual bool isControllerAvailable(System.String iCtrlID, PPRWidgetDialogContextIF iWidgetContext) {
 bool ret = false;
-java.util.Enumeration e = this.i_widget.elements();
-while (e.hasMoreElements() && ret == false) {
+java.util.Enumeration e = this.i_widget != null ? this.i_widget.elements() : null;
+while (e != null && e.hasMoreElements() && ret == false) {
 PPRWidgetDialogIF lstW = (PPRWidgetDialogIF)e.nextElement();
 java.lang.System.@out.println("isControllerAvailable " + iCtrlID + " " + lstW.getCtrlName());
 if (iCtrlID.Equals(lstW.getCtrlName())) {
@@ -480,9 +480,9 @@ bool ret = this.registerActionList(iWidgetContext, amm, uids, multiSelect, forCt
 java.util.Hashtable types = new java.util.Hashtable(aSize);
 for (int i = 0; i < aSize; i++)
 if (uids[i] != null) {
-string type = uids[i].getType().ToLower();
-if (!types.containsKey(type))
-types.put(type, this.getHashtableAction(type));
+string type = uids[i].getType();
+if (type != null && !types.containsKey(type.ToLower()))
+types.put(type.ToLower(), this.getHashtableAction(type.ToLower()));
 java.util.Hashtable extracted = uids[i].extractParameters();
 if (extracted != null && extracted.get("Extension") != null) {
 string extension = (string)extracted.get("Extension");
@@ -589,8 +589,8 @@ return null;
 java.util.Hashtable hWLst = (java.util.Hashtable)this.provider.get(widgetname);
 if (hWLst == null) {
 java.util.Vector vec = new java.util.Vector();
-java.util.Enumeration e = this.i_widget.elements();
-while (e.hasMoreElements()) {
+java.util.Enumeration e = this.i_widget != null ? this.i_widget.elements() : null;
+while (e != null && e.hasMoreElements()) {
 PPRWidgetDialogIF lstW = (PPRWidgetDialogIF)e.nextElement();
 if (lstW.getCtrlName().Equals(widgetname))
 vec.addElement(lstW);
