@@ -1,9 +1,11 @@
 using System.Collections.Generic;
+using com.quavanex.catjdialog;
 using com.quavanex.catjsystem;
 using com.quavanex.PPRNBbase.uid;
 using com.quavanex.PPRNBregistry.action;
 using com.quavanex.PPRNBregistry.action.defaultkit;
 using com.quavanex.PPRNBregistry.action.interfaces;
+using com.quavanex.PPRNBregistry.action.model;
 using Xunit;
 
 namespace PPRNBregistry.Tests
@@ -58,6 +60,11 @@ namespace PPRNBregistry.Tests
 			using Platform p = new Platform("CATSessionType=2").Resource("pprregistry/files.settings", FILES)
 				.Resource("pprregistry/portal.settings", FILES.Replace("Files", "Portal").Replace("=no", "=yes"));
 			Assert.Equal(new[] { "Portal_Export", "Portal_Print", "Portal_ToPdf", "Portal_ToStep" }, ActionsOn(p.Session, 3));
+
+			PPRRegistryManager registry = PPRRegistryManager.getPPRRegistryManager();
+			Assert.False(registry.isRegisterActionAvailable(p.Session));
+			p.Session.setVolatileProperty(ActionMenuModel.MENU_MODEL_CONTAINER_PROPERTY, new CATDocumentManager(p.Session, "Root"));
+			Assert.True(registry.isRegisterActionAvailable(p.Session));
 		}
 
 		[Fact]

@@ -320,6 +320,7 @@ _trace.traceText("PORTAL_SESSIONTYPE="+isPortletMode);
         if(webpageName.StartsWith("/LCANavClient", StringComparison.Ordinal)||webpageName.StartsWith("/Root", StringComparison.Ordinal))
           return true;
      }
+     return false;
      }
      else
        return false;
