@@ -42,6 +42,7 @@ for(Int32 i = 0;
                e.printStackTrace();
             }
       }
+      this.h_settings = Array.FindAll(this.h_settings, settings => settings != null);
     } else {
       java.lang.System.err.println("list_file is null. No O2A actions available");
       java.lang.System.err.println("InstallPath="+iEnv.getValue("CATInstallPath", null));
