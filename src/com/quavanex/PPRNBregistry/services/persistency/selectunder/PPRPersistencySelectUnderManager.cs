@@ -344,6 +344,8 @@ namespace com.quavanex.PPRNBregistry.services.persistency.selectunder
 				//**************************************** 			
 				_trace.traceText("getPersistencySelectUnderListFor rs.getCount()=" + rs.getCount());
 			
+				try
+				{
 				if( isCount )
 				{
 					retObj = new Integer( rs.getCount() );
@@ -361,7 +363,11 @@ namespace com.quavanex.PPRNBregistry.services.persistency.selectunder
 						addSelectUnder( vector, sel, collator);
 					}
 				}
+				}
+				finally
+				{
 				rs.close();
+				}
 			}
 		
 			return retObj;
@@ -440,11 +446,17 @@ namespace com.quavanex.PPRNBregistry.services.persistency.selectunder
 				//**************************************** 			
 				_trace.traceText("getPersistencySelectUnder rs.getCount()=" + rs.getCount());
 			
+				try
+				{
 				while (rs.next()) 
 				{
 					selectUnder = getFromResultSet( rs, 0 );
 				}
+				}
+				finally
+				{
 				rs.close();
+				}
 			}
 			
 			return selectUnder; // null if not connected or not found
