@@ -54,6 +54,9 @@ namespace PPRNBregistry.Tests
 			PPRObjectNameModelImpl names = new PPRObjectNameModelImpl();
 			Assert.Equal(("Wheel", "P-1", "Part number", ""), (names.getObjectName(p.Session, named), names.getObjectName(p.Session, Uid("PDM", "lib/P-1", "Part")),
 				names.getObjectName(p.Session, Uid("PDM", "", "Part")), names.getObjectName(p.Session, Uid("PDM", "P-1", "Part"))));
+			PortalUID document = Uid("PDM", "docs/D-1", "Document");
+			document.addParameter("Extension", "pdf");
+			Assert.Equal("D-1", names.getObjectName(p.Session, document));
 			Assert.Equal(("Part number", "Bolt"), (PPRObjectNameServices.getTypeName(p.Session, Uid("PDM", "x", "Part")), PPRObjectNameServices.getTypeName(p.Session, Uid("PDM", "x", "Bolt"))));
 			Assert.Equal(("Part number", null), (PPRObjectNameServices.getListIconTooltip(p.Session, Uid("PDM", "x", "Part").ToString()), PPRObjectNameServices.getListIconTooltip(p.Session, "P-1")));
 			Assert.Equal(("Part number", null), (PPRObjectNameServices.getTypeTupleName(p.Session, "PDM/Env1/Part"), PPRObjectNameServices.getTypeTupleName(p.Session, "Part")));

@@ -41,7 +41,7 @@ namespace com.quavanex.PPRNBregistry.services.implementation
             if (ret == null)
                ret = (String) parameters.get("NickName");
          }
-         else
+         if (ret == null)
          {
             String id = iPortalUID.getID();
             Int32 pos = id.LastIndexOf('/');
