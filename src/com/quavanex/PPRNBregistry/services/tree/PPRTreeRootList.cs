@@ -189,7 +189,7 @@ namespace com.quavanex.PPRNBregistry.services.tree
 				{
 					java.util.Hashtable parameters = uid.extractParameters();
 					// we got the display name as the nickname in the tree view
-					if (parameters != null)
+					if (parameters != null && parameters.get("Nickname") != null)
 						nick = (System.String) (parameters.get("Nickname"));
 				}
 			}
