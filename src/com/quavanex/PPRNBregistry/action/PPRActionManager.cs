@@ -480,9 +480,9 @@ bool ret = this.registerActionList(iWidgetContext, amm, uids, multiSelect, forCt
 java.util.Hashtable types = new java.util.Hashtable(aSize);
 for (int i = 0; i < aSize; i++)
 if (uids[i] != null) {
-string type = uids[i].getType();
-if (type != null && !types.containsKey(type.ToLower()))
-types.put(type.ToLower(), this.getHashtableAction(type.ToLower()));
+string type = uids[i].getType() != null ? uids[i].getType().ToLower() : null;
+if (type != null && !types.containsKey(type))
+types.put(type, this.getHashtableAction(type));
 java.util.Hashtable extracted = uids[i].extractParameters();
 if (extracted != null && extracted.get("Extension") != null) {
 string extension = (string)extracted.get("Extension");
